@@ -1,0 +1,19 @@
+#region
+
+using VideoDownloader.Common;
+
+#endregion
+
+namespace VideoDownloader.Services
+{
+  #region
+
+  public interface IPlaylistXmlReader
+  {
+    void AddPlaylistToPlaylistDictionaty(string id, string outputDirectory);
+
+    SerializableDictionary<string, string> GetPlaylistDictionary();
+  }
+
+  #endregion
+}

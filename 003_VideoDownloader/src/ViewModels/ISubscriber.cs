@@ -1,0 +1,9 @@
+namespace VideoDownloader.ViewModels
+{
+  public interface ISubscriber
+  {
+    void SubscribeToParsingViewModel(ParsingViewModel parsingViewModel);
+
+    void SubscribeToTaskViewModels(ITaskViewModel viewModel);
+  }
+}

@@ -1,0 +1,78 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Interop;
+
+namespace VideoDownloader.CustomControls
+{
+	public class NotTopmostPopup : System.Windows.Controls.Primitives.Popup
+	{
+		[DllImport("user32.dll")]
+		private static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
+
+		[DllImport("user32")]
+		private static extern int SetWindowPos(IntPtr hWnd, int hwndInsertAfter, int x, int y, int cx, int cy, int wFlags);
+
+		public NotTopmostPopup()
+		{
+			SubscribeToLocationChanged();
+		}
+
+		protected override void OnOpened(EventArgs e)
+		{
+			UnsubscribeToLocationChanged();
+			RECT rect;
+			HwndSource hwndSource = (HwndSource)PresentationSource.FromVisual(base.Child);
+			if (hwndSource == null)
+			{
+				return;
+			}
+			IntPtr handle = hwndSource.Handle;
+			if (GetWindowRect(handle, out rect))
+			{
+				SetWindowPos(handle, -2, rect.Left, rect.Top, (int)base.Width, (int)base.Height, 0);
+			}
+			SubscribeToLocationChanged();
+			base.OnOpened(e);
+		}
+
+		private void PlacementParentWindowLocationChanged(object sender, EventArgs e)
+		{
+			UpdatePopupPosition();
+		}
+
+		private void SubscribeToLocationChanged()
+		{
+			if (base.PlacementTarget != null)
+			{
+				Window window = Window.GetWindow(base.PlacementTarget);
+				if (window != null)
+				{
+					window.LocationChanged += PlacementParentWindowLocationChanged;
+				}
+			}
+		}
+
+		private void UnsubscribeToLocationChanged()
+		{
+			if (base.PlacementTarget != null)
+			{
+				Window window = Window.GetWindow(base.PlacementTarget);
+				if (window != null)
+				{
+					window.LocationChanged -= PlacementParentWindowLocationChanged;
+				}
+			}
+		}
+
+		private void UpdatePopupPosition()
+		{
+			double horizontalOffset = base.HorizontalOffset;
+			base.HorizontalOffset = horizontalOffset + 1.0;
+			base.HorizontalOffset = horizontalOffset;
+		}
+	}
+}
