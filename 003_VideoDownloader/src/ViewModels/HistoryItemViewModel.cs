@@ -9,6 +9,7 @@ namespace VideoDownloader.ViewModels
 	using System.Windows.Media.Imaging;
 	using Common;
 	using Common.Commands;
+	using Interface;
 	using Model;
 	using Model.History;
 	using Resources;

@@ -346,7 +346,7 @@ namespace VideoDownloader.ViewModels
                 qualitySelector.SelectedPath,
                 qualitySelector.SelectedType,
                 this._mediaFile.Duration,
-                TaskParameter.PersistentParameters.NotPersistent);
+                Model.TaskParameter.PersistentParameters.NotPersistent);
 
             QualitySelectionResult qualityResult = new QualitySelectionResult(result, this._mediaFile.Cover);
 
