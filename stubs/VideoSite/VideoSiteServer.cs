@@ -80,6 +80,9 @@ namespace VideoDownloader.Stubs
 		/// <summary>Bytes served per second per request; 0 means as fast as possible.</summary>
 		public int BytesPerSecond { get; set; }
 
+		/// <summary>Stream requests that asked for a range.</summary>
+		public int RangeRequests { get; private set; }
+
 		public static void Main(string[] args)
 		{
 			using (var server = new VideoSiteServer(args.Length > 0 ? int.Parse(args[0]) : 8080))
@@ -241,6 +244,7 @@ namespace VideoDownloader.Stubs
 			if (range != null && range.StartsWith("bytes="))
 			{
 				var parts = range.Substring(6).Split('-');
+				RangeRequests++;
 				from = long.Parse(parts[0]);
 				if (parts.Length > 1 && parts[1].Length > 0) to = Math.Min(to, long.Parse(parts[1]));
 				if (from > to)
