@@ -129,7 +129,7 @@ namespace VideoDownloader
 
             var mainView = new MainView();
 
-            LocalizableDescriptionAttribute.ResourceManager = Resources.Resources.ResourceManager;
+            LocalizableDescriptionAttribute.ResourceManager = global::VideoDownloader.Resources.Resources.ResourceManager;
             SetViewSize(mainView);
             SetViewPositionAndState(mainView);
             var viewModel = new MainViewModel();

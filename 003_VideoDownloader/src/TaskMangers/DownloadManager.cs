@@ -1,15 +1,12 @@
 namespace VideoDownloader.TaskMangers
 {
-    using CommandExtensions;
     using Microsoft.Win32;
     using Model;
     using Model.Enums;
-    using Model.Events;
     using Model.Exceptions;
     using Model.Parsing;
     using Model.TaskManagers;
     using Model.Tasks;
-    using Model.Tasks.EventArgs;
     using NLog;
     using Services;
     using Settings;

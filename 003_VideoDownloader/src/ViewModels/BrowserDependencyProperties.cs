@@ -8,8 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using System.Windows.Threading;
-using BriraRex;
-using VideoDownloader.GUI;
 using VideoDownloader.Settings;
 using VideoDownloader.Model;
 using VideoDownloader.ViewModels;

@@ -5,7 +5,7 @@ namespace VideoDownloader.ViewModels
 	using System.IO;
 	using System.Windows;
 	using System.Windows.Input;
-	using CustomControls.Commands;
+	using Common.Commands;
 	using Interface;
 	using Model;
 	using Model.CustomEventArgs;

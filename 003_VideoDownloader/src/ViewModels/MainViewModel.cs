@@ -18,7 +18,6 @@ using VideoDownloader.CustomControls;
 using VideoDownloader.Enums;
 using VideoDownloader.Facades;
 using VideoDownloader.Model;
-using VideoDownloader.Model.Actions;
 using VideoDownloader.Model.Automation;
 using VideoDownloader.Model.CustomEventArgs;
 using VideoDownloader.Model.Enums;

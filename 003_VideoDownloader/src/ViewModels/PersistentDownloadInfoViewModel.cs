@@ -2,7 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Input;
-using VideoDownloader.CustomControls.Commands;
+using VideoDownloader.Common.Commands;
 using VideoDownloader.Persistent;
 using NLog;
 

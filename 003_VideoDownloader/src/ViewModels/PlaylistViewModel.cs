@@ -787,7 +787,7 @@ namespace VideoDownloader.ViewModels
             RemoveThisViewModelIfEmpty();
         }
 
-        private void TaskSizeChanged(object sender, SizeChangedEventArgs e)
+        private void TaskSizeChanged(object sender, Model.CustomEventArgs.SizeChangedEventArgs e)
         {
             Size = e.Size;
         }

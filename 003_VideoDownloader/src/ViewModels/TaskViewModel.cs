@@ -11,10 +11,8 @@ using NLog;
 
 using VideoDownloader.Common;
 using VideoDownloader.Common.Commands;
-using VideoDownloader.Common.ViewModel;
 
 using VideoDownloader.Model;
-using VideoDownloader.Model.Actions;
 using VideoDownloader.Model.CustomEventArgs;
 using VideoDownloader.Model.Enums;
 using VideoDownloader.Model.Subtasks;

@@ -39,7 +39,7 @@ namespace VideoDownloader.Views
 
 
             if (comboBox.Items.CurrentItem != null &&
-                comboBox.Items.CurrentItem.ToString() == Resources.Resources.SSAudioBrowseDots)
+                comboBox.Items.CurrentItem.ToString() == global::VideoDownloader.Resources.Resources.SSAudioBrowseDots)
             {
                 var newPath = SelectFolder();
                 if (newPath == null)
@@ -88,7 +88,7 @@ namespace VideoDownloader.Views
             UserSettings.Instance.LastSelectedFolders.Clear();
             UserSettings.Instance.LastSelectedFolders.AddRange(newItems);
 
-            newItems.Add(Resources.Resources.SSAudioBrowseDots);
+            newItems.Add(global::VideoDownloader.Resources.Resources.SSAudioBrowseDots);
             return newItems;
         }
 

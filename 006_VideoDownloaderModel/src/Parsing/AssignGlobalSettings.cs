@@ -8,6 +8,7 @@ using System.Linq;
 using System.Net;
 using VideoDownloader.GlobalSettings;
 using VideoDownloader.Interface;
+using VideoDownloader.Model;
 
 namespace VideoDownloader.Model.Parsing
 {

@@ -3,7 +3,7 @@
  */
 using System;
 
-namespace VideoDownloader.Model.Parsing
+namespace VideoDownloader.Model
 {
 	[Serializable]
 	public class Proxy
