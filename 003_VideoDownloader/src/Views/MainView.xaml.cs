@@ -50,6 +50,7 @@ namespace VideoDownloader.Views
             SizeChanged += MainViewSizeChanged;
             LocationChanged += MainView_LocationChanged;
             Activated += MainViewActivated;
+            taskList.SelectionChanged += TaskListSelectionChanged;
         }
 
         /// <summary>
@@ -105,6 +106,7 @@ namespace VideoDownloader.Views
         /// </summary>
         private void SetCollapsePanelDataContext(object collapsePanelViewModel)
         {
+            collapsePanel.DataContext = collapsePanelViewModel;
         }
 
         /// <summary>
@@ -162,6 +164,22 @@ namespace VideoDownloader.Views
                 MinimizeToTrayExtensionClass.EnableHideToTray(this);
             }
             else MinimizeToTrayExtensionClass.DisableHideToTray(this);
+        }
+
+        /// <summary>
+        /// Keeps the view model's chosen tasks the same as the list's selected items.
+        /// </summary>
+        private void TaskListSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
+        {
+            var chosen = ((MainViewModel)DataContext).ChoosenTasks;
+            foreach (ElementViewModel item in e.RemovedItems)
+            {
+                chosen.Remove(item);
+            }
+            foreach (ElementViewModel item in e.AddedItems)
+            {
+                chosen.Add(item);
+            }
         }
 
         /// <summary>
