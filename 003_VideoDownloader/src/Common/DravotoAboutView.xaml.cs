@@ -31,6 +31,7 @@ namespace VideoDownloader.Common
             }
             else
                 SetEmailLink();
+            supportText.Inlines.Add(linkSupport);
         }
 
         public DravotoAboutView(string _prgNameVersion, bool isDotNet = false)
@@ -49,6 +50,7 @@ namespace VideoDownloader.Common
             {
                 SetDotNetEmailLink();
             }
+            supportText.Inlines.Add(linkSupport);
 
             PrgNameVersion = _prgNameVersion;
         }
