@@ -23,6 +23,7 @@ namespace VideoDownloader.SmartDownloader.Core
 		[NonSerialized] private int _speedLimit;
 		[NonSerialized] private EventHandler _dataReceived;
 		[NonSerialized] private EventHandler _ended;
+		[NonSerialized] private Exception _error;
 
 		public Downloader(string url, string localFile)
 		{
@@ -62,13 +63,13 @@ namespace VideoDownloader.SmartDownloader.Core
 
 		public bool IsWorking => _thread != null && _thread.IsAlive;
 
-		public Exception Error { get; private set; }
+		public Exception Error => _error;
 
 		public void Start()
 		{
 			Pause();
 			_stopping = false;
-			Error = null;
+			_error = null;
 			_thread = new Thread(Run) { IsBackground = true, Name = "Downloader " + Url };
 			_thread.Start();
 		}
@@ -104,7 +105,7 @@ namespace VideoDownloader.SmartDownloader.Core
 			catch (Exception ex)
 			{
 				if (_stopping) return;
-				Error = ex;
+				_error = ex;
 			}
 
 			_rate = 0;
