@@ -163,6 +163,35 @@ namespace VideoDownloader.Tests
 		}
 
 		[Fact]
+		public void LoweringTheSlotsMakesTheSurplusWaitAndStopDropsThePartialFile()
+		{
+			var first = Create(Select(VideoSiteServer.Videos[0], AutoQuality.TV));
+			var second = Create(Select(VideoSiteServer.Videos[1], AutoQuality.Best));
+			first.SpeedLimit = second.SpeedLimit = 50;
+			var queue = new Queue { MaxWorkingTasks = 2 };
+			queue.Add(first);
+			queue.Add(second);
+			queue.InvokedUpdateQueue();
+			Assert.Equal(new[] { State.Working, State.Working }, new[] { first.State, second.State });
+
+			queue.MaxWorkingTasks = 1;
+			queue.InvokedUpdateQueue();
+			Assert.Equal(new[] { State.Working, State.Waiting }, new[] { first.State, second.State });
+
+			var freed = false;
+			first.QueueItemCompleted += (s, e) => freed = true;
+			Thread.Sleep(300);
+			var partial = first.TempPathes[0];
+			Assert.True(File.Exists(partial));
+			first.Stop();
+			queue.Remove(first);
+			Assert.False(File.Exists(partial));
+			Assert.True(freed);
+			Assert.Equal(State.Working, second.State);
+			second.Stop();
+		}
+
+		[Fact]
 		public void SpeedLimitMakesTheDownloadTakeItsSizeOverTheLimit()
 		{
 			var task = Create(Select(VideoSiteServer.Videos[1], AutoQuality.Best));
@@ -191,6 +220,13 @@ namespace VideoDownloader.Tests
 			PersistentDownloaders.Instance.Initialize(reloaded);
 			var saved = Assert.Single(reloaded, d => d.LocalFile == task.TempPathes[0]);
 			Assert.InRange(saved.Transferred, 1, 299999);
+			var formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+			var stream = new MemoryStream();
+			formatter.Serialize(stream, new object[] { task.Parameters, State.Paused });
+			stream.Position = 0;
+			var loaded = (object[])formatter.Deserialize(stream);
+			Assert.Same(State.Paused, loaded[1]);
+			Assert.Equal(result.Link.Url, ((TaskInfo)((TaskParameters)loaded[0]).Info).Quality.Url);
 			var restored = Create(new VideoSelectionResult(result.Info, new Link(result.Link.Quality, result.Duration), result.OutputPath,
 				result.OutputType, result.Duration, new PersistentParameters(task.CurrentAction, task.TempPathes, false, null)));
 			var ranges = _site.Server.RangeRequests;

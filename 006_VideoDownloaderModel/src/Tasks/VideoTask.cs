@@ -135,7 +135,7 @@ namespace VideoDownloader.Model.Tasks
 			QueueItemReadyToStart?.Invoke(this, EventArgs.Empty);
 		}
 
-		/// <summary>Stops for good: the download and its temporary files are dropped.</summary>
+		/// <summary>Stops for good before the task is removed: the download and its temporary files are dropped.</summary>
 		public void Stop()
 		{
 			lock (_locker)
@@ -151,7 +151,6 @@ namespace VideoDownloader.Model.Tasks
 
 				foreach (var path in TempPathes)
 					if (File.Exists(path)) File.Delete(path);
-				if (State != State.Finished && State != State.Error) SetState(State.Initialized);
 			}
 
 			QueueItemCompleted?.Invoke(this, EventArgs.Empty);
