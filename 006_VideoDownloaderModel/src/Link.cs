@@ -2,7 +2,6 @@
  * A stream link offered for download: its quality, its size in KB and its output type.
  */
 using System;
-using VideoDownloader.Model.Utils;
 
 namespace VideoDownloader.Model
 {
@@ -19,6 +18,5 @@ namespace VideoDownloader.Model
 		public string Url => Quality.Url;
 		public double Size => Quality.Size / 1024.0;
 		public OutputType OutputType => OutputTypeExtensions.FromFormat(Quality.Format);
-		public VideoSize VideoSize => new VideoSize(Quality.Width, Quality.Height);
 	}
 }

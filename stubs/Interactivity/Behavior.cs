@@ -8,19 +8,6 @@ namespace System.Windows.Interactivity
     {
         protected T AssociatedObject { get; private set; }
 
-        /// <summary>Attaches the behaviour to its element.</summary>
-        public void Attach(T element)
-        {
-            AssociatedObject = element;
-            OnAttached();
-        }
-
-        public void Detach()
-        {
-            OnDetaching();
-            AssociatedObject = null;
-        }
-
         protected virtual void OnAttached()
         {
         }

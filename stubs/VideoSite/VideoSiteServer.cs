@@ -77,9 +77,6 @@ namespace VideoDownloader.Stubs
 
 		public int Port { get; private set; }
 
-		/// <summary>Bytes served per second per request; 0 means as fast as possible.</summary>
-		public int BytesPerSecond { get; set; }
-
 		/// <summary>Stream requests that asked for a range.</summary>
 		public int RangeRequests { get; private set; }
 
@@ -265,8 +262,6 @@ namespace VideoDownloader.Stubs
 				var count = Math.Min(chunk, to - position + 1);
 				var bytes = StreamBytes(video.Id, stream.Itag, position, count);
 				response.OutputStream.Write(bytes, 0, bytes.Length);
-				if (BytesPerSecond > 0)
-					Thread.Sleep((int)(1000L * count / BytesPerSecond));
 			}
 		}
 	}

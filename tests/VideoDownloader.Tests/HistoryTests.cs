@@ -26,7 +26,6 @@ namespace VideoDownloader.Tests
 			var first = history.Last();
 			Assert.Equal(293, first.Size);
 			Assert.Null(first.AnotherUrl);
-			Assert.NotNull(first.ThumbnailData);
 			Assert.Equal("http://www.youtube.com/playlist?list=p", history.First().AnotherUrl);
 
 			var found = new ManualResetEventSlim();

@@ -32,23 +32,23 @@ namespace VideoDownloader.Model.Errors
 
 	public class TaskError : IError
 	{
+		private readonly Exception _exception;
+
 		public TaskError(Exception exception)
 		{
-			Exception = exception;
+			_exception = exception;
 		}
-
-		public Exception Exception { get; private set; }
 
 		public ErrorMessageCategory GetMessageCategory()
 		{
-			var web = Exception as WebException;
+			var web = _exception as WebException;
 			var status = (web?.Response as HttpWebResponse)?.StatusCode;
 			if (status == HttpStatusCode.NotFound || status == HttpStatusCode.Gone) return ErrorMessageCategory.VideoNotFound;
 			if (status == HttpStatusCode.ProxyAuthenticationRequired) return ErrorMessageCategory.WrongProxyProblem;
 			if (web != null) return ErrorMessageCategory.ConnectionProblem;
-			if (Exception is UnauthorizedAccessException || Exception is DirectoryNotFoundException) return ErrorMessageCategory.DirectoryProblem;
-			if (Exception is IOException && Exception.HResult == unchecked((int)0x80070070)) return ErrorMessageCategory.NotEnoughFreeSpace;
-			if (Exception is IOException) return ErrorMessageCategory.SaveFileProblem;
+			if (_exception is UnauthorizedAccessException || _exception is DirectoryNotFoundException) return ErrorMessageCategory.DirectoryProblem;
+			if (_exception is IOException && _exception.HResult == unchecked((int)0x80070070)) return ErrorMessageCategory.NotEnoughFreeSpace;
+			if (_exception is IOException) return ErrorMessageCategory.SaveFileProblem;
 			return ErrorMessageCategory.Unknown;
 		}
 	}

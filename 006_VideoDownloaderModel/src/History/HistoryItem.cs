@@ -30,8 +30,6 @@ namespace VideoDownloader.Model.History
 		/// <summary>The playlist the video came from, or null.</summary>
 		public string AnotherUrl => Record.AnotherUrl;
 
-		public byte[] ThumbnailData => Record.Thumbnail;
-
 		public BitmapSource Thumbnail => Record.Thumbnail == null ? null : Decode(Record.Thumbnail);
 
 		internal HistoryRecord Record { get; private set; }

@@ -2,7 +2,6 @@
  * A site an account can be added for.
  */
 using System.Collections.Generic;
-using System.Drawing;
 using VideoDownloader.Interface;
 
 namespace VideoDownloader.Model.Parsing
@@ -19,7 +18,6 @@ namespace VideoDownloader.Model.Parsing
 
 		public SiteID Site { get; private set; }
 		public string Name { get; private set; }
-		public Bitmap Thumbnail => Site.GetSiteThumbnail();
 
 		public override string ToString()
 		{

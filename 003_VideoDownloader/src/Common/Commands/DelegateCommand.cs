@@ -7,35 +7,15 @@ using System.Windows.Input;
 
 namespace VideoDownloader.Common.Commands
 {
-    public class DelegateCommand : ICommand
+    public class DelegateCommand : DelegateCommand<object>
     {
-        private readonly Action _execute;
-        private readonly Func<bool> _canExecute;
-
         public DelegateCommand(Action execute) : this(execute, null)
         {
         }
 
         public DelegateCommand(Action execute, Func<bool> canExecute)
+            : base(parameter => execute(), canExecute == null ? (Func<object, bool>)null : parameter => canExecute())
         {
-            _execute = execute;
-            _canExecute = canExecute;
-        }
-
-        public event EventHandler CanExecuteChanged
-        {
-            add { CommandManager.RequerySuggested += value; }
-            remove { CommandManager.RequerySuggested -= value; }
-        }
-
-        public bool CanExecute(object parameter)
-        {
-            return _canExecute == null || _canExecute();
-        }
-
-        public void Execute(object parameter)
-        {
-            _execute();
         }
     }
 

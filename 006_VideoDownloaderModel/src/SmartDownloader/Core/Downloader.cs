@@ -61,8 +61,6 @@ namespace VideoDownloader.SmartDownloader.Core
 			set { _speedLimit = value; }
 		}
 
-		public bool IsWorking => _thread != null && _thread.IsAlive;
-
 		public Exception Error => _error;
 
 		public void Start()
