@@ -61,6 +61,10 @@ namespace VideoDownloader.Stubs
 			new Video { Id = "ppppppppp03", Title = "Private clip", Seconds = 12, Views = 1, Private = true, Streams = new[]
 			{
 				new Stream { Itag = 18, Format = "mp4", Width = 640, Height = 360, Size = 50000 }
+			} },
+			new Video { Id = "llllllllll4", Title = "Long film", Seconds = 3600, Views = 40, Streams = new[]
+			{
+				new Stream { Itag = 18, Format = "mp4", Width = 640, Height = 360, Size = 1L << 30 }
 			} }
 		};
 
@@ -256,6 +260,7 @@ namespace VideoDownloader.Stubs
 			response.ContentType = "video/" + stream.Format;
 			response.AddHeader("Accept-Ranges", "bytes");
 			response.ContentLength64 = to - from + 1;
+			if (request.HttpMethod == "HEAD") return;
 			const int chunk = 8192;
 			for (var position = from; position <= to; position += chunk)
 			{

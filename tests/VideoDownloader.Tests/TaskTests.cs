@@ -203,6 +203,28 @@ namespace VideoDownloader.Tests
 		}
 
 		[Fact]
+		public void ALimitGivenDuringAFastDownloadBringsItsSpeedDownAtOnce()
+		{
+			var task = Create(Select(VideoSiteServer.Videos[3], AutoQuality.TV));
+			Func<long> length = () => File.Exists(task.TempPathes[0]) ? new FileInfo(task.TempPathes[0]).Length : 0;
+			var watch = Stopwatch.StartNew();
+			task.Start(null);
+			while (length() < 4 << 20 && watch.Elapsed.TotalSeconds < 30) Thread.Sleep(10);
+			var unlimited = length() / watch.Elapsed.TotalSeconds;
+
+			task.SpeedLimit = 200;
+			Thread.Sleep(200);
+			var from = length();
+			watch.Restart();
+			Thread.Sleep(1500);
+			var limited = (length() - from) / watch.Elapsed.TotalSeconds;
+			task.Stop();
+
+			Assert.InRange(limited / (200 * 1024), 0.6, 1.4);
+			Assert.True(unlimited > 4 * limited, unlimited + " " + limited);
+		}
+
+		[Fact]
 		public void SavedDownloadResumesFromItsTempFileAfterAReload()
 		{
 			var video = VideoSiteServer.Videos[0];

@@ -175,6 +175,7 @@ namespace VideoDownloader.CustomControls
 
         private void CollectionChanged()
         {
+            _currentCountLimit = DownloadManager.Instance.MaxDownloadsString;
             OnPropertyChanged("SpeedLimitItemSource");
             OnPropertyChanged("DownloadLimitItemSource");
 

@@ -102,6 +102,10 @@ namespace VideoDownloader.ViewModels
             {
                 OutputFolders.Add(folder);
             }
+            if (!OutputFolders.Contains(UserSettings.Instance.AutomationOutputFolder))
+            {
+                OutputFolders.Insert(0, UserSettings.Instance.AutomationOutputFolder);
+            }
             OutputFolders.Add(Resources.Resources.SSAudioBrowseDots);
             SelectedFolder = UserSettings.Instance.AutomationOutputFolder;
         }

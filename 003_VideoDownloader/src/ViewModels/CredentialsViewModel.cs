@@ -65,6 +65,7 @@ namespace VideoDownloader.ViewModels
 
         private void AccountAdditionConfirmed(object obj)
         {
+            if (!ReferenceEquals(obj, _addAccountViewModel)) return;
             Account acc = _addAccountViewModel.Account;
             if (UserSettings.Instance.Accounts.Contains(acc)) return;
             UserSettings.Instance.Accounts.Add(acc);

@@ -1,9 +1,11 @@
 using System;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;    
 using System.ComponentModel;
 using System.Windows.Input;
 using VideoDownloader.Settings;
+using VideoDownloader.ViewModels;
 
 namespace VideoDownloader.Views
 {
@@ -99,6 +101,34 @@ namespace VideoDownloader.Views
         private void lvFoundHistory_MouseDown(object sender, MouseButtonEventArgs e)
         {
             lvFoundHistory.SelectedItem = null;
+        }
+
+        private void HistoryList_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            SyncCurrentHistoryItems((ListView)sender);
+        }
+
+        private void HistoryList_IsVisibleChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            SyncCurrentHistoryItems((ListView)sender);
+        }
+
+        /// <summary>
+        /// Keeps CurrentHistoryItems equal to the selected items of the list that is shown
+        /// </summary>
+        private void SyncCurrentHistoryItems(ListView list)
+        {
+            if (!list.IsVisible) return;
+            var current = ((HistoryViewModel)DataContext).CurrentHistoryItems;
+            var selected = list.SelectedItems.Cast<HistoryItemViewModel>().ToList();
+            foreach (var item in current.Except(selected).ToList())
+            {
+                current.Remove(item);
+            }
+            foreach (var item in selected.Except(current).ToList())
+            {
+                current.Add(item);
+            }
         }
 
         private void lvHistory_MouseDown(object sender, MouseButtonEventArgs e)

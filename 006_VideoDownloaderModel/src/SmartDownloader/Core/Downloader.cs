@@ -131,7 +131,7 @@ namespace VideoDownloader.SmartDownloader.Core
 					var session = Stopwatch.StartNew();
 					var window = Stopwatch.StartNew();
 					long sessionBytes = 0, windowBytes = 0;
-					int read;
+					int read, pacedLimit = _speedLimit;
 					while (!_stopping && (read = stream.Read(buffer, 0, buffer.Length)) > 0)
 					{
 						file.Write(buffer, 0, read);
@@ -152,7 +152,14 @@ namespace VideoDownloader.SmartDownloader.Core
 						_dataReceived?.Invoke(this, EventArgs.Empty);
 
 						var limit = _speedLimit;
-						if (limit > 0)
+						if (limit != pacedLimit)
+						{
+							// a changed limit paces from the moment it was changed
+							pacedLimit = limit;
+							sessionBytes = 0;
+							session.Restart();
+						}
+						else if (limit > 0)
 						{
 							var due = (long)(sessionBytes * 1000.0 / limit) - session.ElapsedMilliseconds;
 							if (due > 0) Thread.Sleep((int)due);
