@@ -28,11 +28,11 @@ namespace VideoDownloader.CustomControls
         "AfterCloseCommand", typeof(ICommand), typeof(BaseCustomWindow));
 
     public static readonly DependencyProperty ShowAnimationTypeProperty =
-      DependencyProperty.Register("ShowAnumationType", typeof(AnimationType), typeof(PopupMessage),
+      DependencyProperty.Register("ShowAnimationType", typeof(AnimationType), typeof(BaseCustomWindow),
       new PropertyMetadata(AnimationType.None, OnShowAnimationTypeChanged));
 
     public static readonly DependencyProperty HideAnimationTypeProperty =
-      DependencyProperty.Register("HideAnimationType", typeof(AnimationType), typeof(PopupMessage),
+      DependencyProperty.Register("HideAnimationType", typeof(AnimationType), typeof(BaseCustomWindow),
       new PropertyMetadata(AnimationType.None, OnHideAnimationTypeChanged));
 
     #endregion
@@ -223,7 +223,7 @@ namespace VideoDownloader.CustomControls
 
     private static void OnHideAnimationTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      var window = (PopupMessage)d;
+      var window = (BaseCustomWindow)d;
       AnimationType animationType = (AnimationType)e.NewValue;
 
       window.HideAnimation = window.GetAnimation(animationType, AnimationUsage.HideWindow);
@@ -235,7 +235,7 @@ namespace VideoDownloader.CustomControls
 
     private static void OnShowAnimationTypeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      var window = (PopupMessage)d;
+      var window = (BaseCustomWindow)d;
 
       AnimationType animationType = (AnimationType)e.NewValue;
       window.ShowAnimation = window.GetAnimation(animationType, AnimationUsage.ShowWindow);

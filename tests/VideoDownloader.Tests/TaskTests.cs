@@ -192,6 +192,25 @@ namespace VideoDownloader.Tests
 		}
 
 		[Fact]
+		public void RemoveAllStopsTheDownloadsAndDropsTheirPartialFiles()
+		{
+			var task = Create(Select(VideoSiteServer.Videos[0], AutoQuality.TV));
+			task.SpeedLimit = 50;
+			var collection = new TaskCollection<ITask>();
+			collection.Add(task);
+			task.Start(null);
+			Thread.Sleep(300);
+			var partial = task.TempPathes[0];
+			Assert.True(File.Exists(partial));
+
+			collection.RemoveAll();
+			Thread.Sleep(1500);
+
+			Assert.False(File.Exists(partial));
+			Assert.False(File.Exists(task.Info.OutputName));
+		}
+
+		[Fact]
 		public void SpeedLimitMakesTheDownloadTakeItsSizeOverTheLimit()
 		{
 			var task = Create(Select(VideoSiteServer.Videos[1], AutoQuality.Best));

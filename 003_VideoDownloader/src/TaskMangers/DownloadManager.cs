@@ -527,6 +527,7 @@ namespace VideoDownloader.TaskMangers
                 _logger.Info("Start to remove task.");
                 if (task is ParsingViewModel)
                 {
+                    task.Stop();
                     base.Remove(task);
                 }
 
@@ -568,7 +569,6 @@ namespace VideoDownloader.TaskMangers
             }
 
             Destroy();
-            _collection.RemoveAll();
             _logger.Info("All tasks removed");
         }
 

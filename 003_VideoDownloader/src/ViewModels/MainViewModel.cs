@@ -378,7 +378,11 @@ namespace VideoDownloader.ViewModels
           {
             ClearPersistentDownloadsExecute();
           }
-          else  _persistentDownloads.Remove(infoViewModel);
+          else
+          {
+            _persistentDownloads.Remove(infoViewModel);
+            _persistentManager.Tasks.Remove(infoViewModel.Task);
+          }
         }
 
         public void SubscribeToParsingViewModel(ParsingViewModel parsingViewModel)
@@ -644,6 +648,7 @@ namespace VideoDownloader.ViewModels
                     var elementViewModel =
                       persistent.Restore(this);
                     if (elementViewModel == null) continue;
+                    elementViewModel.Task = persistent;
                     observableCollection.Insert(0, elementViewModel);
                 }
                 if (observableCollection.Count != 0)
@@ -793,10 +798,13 @@ namespace VideoDownloader.ViewModels
         {
             try
             {
-                AddPersistentTasks(_persistentDownloads.ToDictionary(model => model.QueuePosition,
-                                                                     model =>
+                // Two sessions may have saved the same positions: keep their order and number them anew.
+                AddPersistentTasks(_persistentDownloads.OrderBy(model => model.QueuePosition)
+                                                       .Select((model, index) => new { model, index })
+                                                       .ToDictionary(item => item.index,
+                                                                     item =>
                                                                        {
-                                                                         ITaskViewModel taskViewModel = model.CreateViewModel();
+                                                                         ITaskViewModel taskViewModel = item.model.CreateViewModel();
                                                                          taskViewModel.Parent = this;
                                                                          return taskViewModel;
                                                                        }));

@@ -163,10 +163,17 @@ namespace VideoDownloader.Model.TaskManagers
 				_tasks.Remove(task);
 		}
 
+		/// <summary>Stops each task, as a single remove does, and forgets them all.</summary>
 		public void RemoveAll()
 		{
+			List<T> tasks;
 			lock (_tasks)
+			{
+				tasks = _tasks.ToList();
 				_tasks.Clear();
+			}
+
+			foreach (var task in tasks) task.Stop();
 		}
 
 		/// <summary>KB per second for each task, -1 for none.</summary>

@@ -17,6 +17,7 @@ namespace VideoDownloader.CustomControls.ParsingItemTemplates
 
         private void ExecuteActiveButtonCommand()
         {
+            stopBtn.Command.Execute(null);
         }
 
         private void UserControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)

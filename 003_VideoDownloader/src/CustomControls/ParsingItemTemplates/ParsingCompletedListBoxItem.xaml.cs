@@ -21,6 +21,7 @@ namespace VideoDownloader.CustomControls.ParsingItemTemplates
 
         private void ExecuteActiveButtonCommand()
         {
+            closeBtn.Command.Execute(closeBtn.CommandParameter);
         }
 
         private void UserControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)

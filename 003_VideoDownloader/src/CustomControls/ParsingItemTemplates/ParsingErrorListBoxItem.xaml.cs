@@ -19,6 +19,7 @@ namespace VideoDownloader.CustomControls.ParsingItemTemplates {
 
 
         private void ExecuteActiveButtonCommand() {
+            stopBtn.Command.Execute( null );
         }
 
 

@@ -16,6 +16,11 @@ namespace VideoDownloader.CustomControls.TaskItemTemplates
 
         private void ExecuteActiveButtonCommand()
         {
+            var button = PauseButton.Command.CanExecute(null) ? PauseButton : PlayButton;
+            if (button.Command.CanExecute(null))
+            {
+                button.Command.Execute(null);
+            }
         }
 
         private void UserControlMouseDoubleClick(object sender, MouseButtonEventArgs e)
