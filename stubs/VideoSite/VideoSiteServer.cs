@@ -5,7 +5,8 @@
  * (/vi/ID/default.png), the stream bytes (/videoplayback?id=ID&itag=N, generated from the id and
  * size, with Content-Length and Range), a plain login endpoint (POST /login with login and password,
  * answering a session cookie) and 404 for an unknown id. The private video answers 403 without the
- * session cookie. Run it by hand with: mono VideoSite.exe PORT
+ * session cookie. One playlist page (/playlist?list=PLtwoclips) links the two public clips; an
+ * unknown list answers 404. Run it by hand with: mono VideoSite.exe PORT
  */
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,8 @@ namespace VideoDownloader.Stubs
 	{
 		public const string Login = "user";
 		public const string Password = "secret";
+		public const string PlaylistId = "PLtwoclips";
+		public const string PlaylistTitle = "Two clips";
 		private const string SessionCookie = "SID";
 
 		public class Stream
@@ -157,6 +160,15 @@ namespace VideoDownloader.Stubs
 					return;
 				}
 
+				if (path == "/playlist")
+				{
+					if (query["list"] == PlaylistId)
+						WriteText(response, "text/html; charset=utf-8", PlaylistPage());
+					else
+						response.StatusCode = 404;
+					return;
+				}
+
 				var video = Videos.FirstOrDefault(v => v.Id == (query["v"] ?? query["id"] ?? path.Split('/').Skip(2).FirstOrDefault()));
 				if (video == null)
 				{
@@ -213,6 +225,16 @@ namespace VideoDownloader.Stubs
 				page.AppendFormat("<source src=\"/videoplayback?id={0}&amp;itag={1}\" type=\"video/{2}\" width=\"{3}\" height=\"{4}\" data-size=\"{5}\">\n",
 					video.Id, s.Itag, s.Format, s.Width, s.Height, s.Size);
 			page.Append("</video></body></html>\n");
+			return page.ToString();
+		}
+
+		private static string PlaylistPage()
+		{
+			var page = new StringBuilder();
+			page.AppendFormat("<html><head><meta name=\"title\" content=\"{0}\"></head><body>\n", PlaylistTitle);
+			foreach (var video in Videos.Take(2))
+				page.AppendFormat("<a href=\"/watch?v={0}&amp;list={1}\">{2}</a>\n", video.Id, PlaylistId, WebUtility.HtmlEncode(video.Title));
+			page.Append("</body></html>\n");
 			return page.ToString();
 		}
 

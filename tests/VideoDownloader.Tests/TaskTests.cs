@@ -88,6 +88,33 @@ namespace VideoDownloader.Tests
 		}
 
 		[Fact]
+		public void PlaylistLinkDownloadsEachOfItsVideosThroughThePlaylistTask()
+		{
+			var url = "http://www.youtube.com:" + _site.Server.Port + "/playlist?list=" + VideoSiteServer.PlaylistId;
+			var file = new MediaFile(null);
+			Assert.Equal(new[] { "DetectStarted", "NoError" }, MediaFileTests.Open(file, url));
+			Assert.True(file.VideoInfo.CanHasManyDifferentVideos());
+			Assert.Equal(VideoSiteServer.PlaylistTitle, file.Title);
+			Assert.Equal(TimeSpan.FromSeconds(105), file.Duration);
+			Assert.NotNull(file.Cover);
+
+			var result = AutomationQualitySelector.SelectPlaylist(file, new AutomationParameters(AutoQuality.TV, _folder));
+			var task = TaskFactory.CreateTask(TaskParametersFactory.FromVideoSelectionResult(result, new PlaylistTaskInfo(result)), null);
+			Assert.Equal(State.Finished, RunToCompletion(task, () => task.Start(null)));
+
+			var videos = VideoSiteServer.Videos.Take(2).ToList();
+			foreach (var video in videos)
+				Assert.Equal(Expected(video, 360), File.ReadAllBytes(Path.Combine(_folder, video.Title + ".mp4")));
+			var titles = new List<string>();
+			task.ForEachItemsInfo((info, size) => titles.Add(info.Title));
+			Assert.Equal(videos.Select(v => v.Title), titles);
+			Assert.Equal(url, task.Info.Url);
+			Assert.Equal(2, task.TempPathes.Count);
+
+			Assert.Equal(new[] { "VideoNotFound" }, MediaFileTests.Open(new MediaFile(null), url + "x"));
+		}
+
+		[Fact]
 		public void PauseThenResumeContinuesWithARangeRequest()
 		{
 			var video = VideoSiteServer.Videos[0];

@@ -473,7 +473,7 @@ namespace VideoDownloader.ViewModels
         {
             var playlistInfo = new PlaylistTaskInfo((PlaylistSelectionResult) result);
             var taskparameters = TaskParametersFactory.FromVideoSelectionResult(result, playlistInfo);
-            var taskView = new PlaylistViewModel(taskparameters, cover, originalSizeCover, DownloadManager.Instance);
+            var taskView = new PlaylistViewModel(taskparameters, cover, originalSizeCover, DownloadManager.Instance) {Parent = this};
             return taskView;
         }
 

@@ -181,6 +181,8 @@ namespace VideoDownloader.ViewModels
         {
             if (this._mediaFile.VideoInfo.CanHasManyDifferentVideos())
             {
+                this.OnCompleted(new QualitySelectionResult(
+                    AutomationQualitySelector.SelectPlaylist(this._mediaFile, this._automationParamaters()), this._mediaFile.Cover));
                 return;
             }
             

@@ -3,7 +3,8 @@
  * given; a youtu.be link is turned into its watch page) carries its details in meta tags
  * (title, description, duration as an ISO 8601 period, views, date, thumbnailUrl) and its stream
  * links as <source src type width height data-size> tags. An unknown video answers 404 and a private
- * one 403, which reach the caller as codes through ConnectionError.
+ * one 403, which reach the caller as codes through ConnectionError. A playlist page (/playlist?list=ID)
+ * carries its title in the same meta tag and links to its videos' watch pages, each parsed in turn.
  */
 using System;
 using System.Globalization;
@@ -20,10 +21,29 @@ namespace VideoDownloader.SupportedSite
 	{
 		private static readonly Regex SourceTag = new Regex(@"<source\s([^>]*)>", RegexOptions.IgnoreCase);
 		private static readonly Regex Attribute = new Regex(@"([\w-]+)\s*=\s*""([^""]*)""");
+		private static readonly Regex WatchLink = new Regex(@"<a\s[^>]*href=""([^""]*/watch\?v=[^""]*)""", RegexOptions.IgnoreCase);
 
 		public override SiteID SiteID => SiteID.YouTube;
 
 		public override uint Parse(string url, ref AbstractInfo info)
+		{
+			info = new Uri(url).AbsolutePath == "/playlist" ? (AbstractInfo)ParsePlaylist(url) : ParseVideo(url);
+			return 0;
+		}
+
+		private PlaylistInfo ParsePlaylist(string url)
+		{
+			var page = Download(url);
+			var playlist = new PlaylistInfo { m_url = url, m_siteID = SiteID, m_title = Meta(page, "title") };
+			foreach (Match link in WatchLink.Matches(page))
+				playlist.m_videos.Add(ParseVideo(Absolute(url, WebUtility.HtmlDecode(link.Groups[1].Value))));
+
+			if (playlist.m_videos.Count == 0)
+				throw new ParserException("No videos on " + url);
+			return playlist;
+		}
+
+		private SingleVideoInfo ParseVideo(string url)
 		{
 			var pageUrl = WatchPageUrl(url);
 			var page = Download(pageUrl);
@@ -73,8 +93,7 @@ namespace VideoDownloader.SupportedSite
 					video.m_streams.Add(stream);
 			}
 
-			info = video;
-			return 0;
+			return video;
 		}
 
 		/// <summary>Signs in with the site's account; the session cookie stays in the shared client.</summary>

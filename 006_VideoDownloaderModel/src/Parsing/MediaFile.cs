@@ -2,7 +2,8 @@
  * Opens a video link: runs the page parser and waits for it, turns its error code into a
  * ParsingResult, fills title, duration, site, info and links, raises DetectStarted, then detects
  * (the thumbnail as cover, the sizes the page did not give), limited by Detect, and raises IsOpened
- * once. After Cancel no IsOpened follows.
+ * once. After Cancel no IsOpened follows. A playlist has no links of its own: its duration is the
+ * sum of its videos' and its cover the first video's.
  */
 using System;
 using System.Collections.Generic;
@@ -81,6 +82,7 @@ namespace VideoDownloader.Model.Parsing
 				_logger.Warn("Opening {0} failed with code {1}: {2}", siteParser.Path(), parser.Error, parser.ErrorMessage);
 
 			var video = parser.MediaInfo as SingleVideoInfo;
+			var playlist = parser.MediaInfo as PlaylistInfo;
 			VideoInfo = parser.MediaInfo;
 			Site = parser.CurrentSite;
 			if (video != null)
@@ -88,6 +90,12 @@ namespace VideoDownloader.Model.Parsing
 				Title = video.m_title;
 				Duration = TimeSpan.FromSeconds(video.m_duration);
 				Links = video.m_streams.Select(stream => new Link(new QualityInfo(stream), Duration)).ToList();
+			}
+			else if (playlist != null)
+			{
+				Title = playlist.m_title;
+				Duration = TimeSpan.FromSeconds(playlist.m_videos.Sum(v => v.m_duration));
+				video = playlist.m_videos.First();
 			}
 
 			if (result == ParsingResult.NoError)

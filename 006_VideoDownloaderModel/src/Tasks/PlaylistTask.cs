@@ -24,7 +24,6 @@ namespace VideoDownloader.Model.Tasks
 		{
 			Parameters = parameters;
 			Info = parameters.Info;
-			TempPathes = parameters.PersistedParameters.TempPathes;
 			CurrentAction = parameters.PersistedParameters.StartAction;
 			_queue = new QueueN<ISubtask>(new QueueSettings(TaskAction.Download, State.QueueWaitingStates, State.QueueWorkingStates,
 				QueueSettings.MoveRemoveActions), 0, parentQueue);
@@ -51,7 +50,8 @@ namespace VideoDownloader.Model.Tasks
 
 		public ISubtaskInfo Info { get; private set; }
 		public TaskParameters Parameters { get; private set; }
-		public List<string> TempPathes { get; private set; }
+		/// <summary>The temporary files of its videos.</summary>
+		public List<string> TempPathes => Items.SelectMany(item => item.TempPathes).ToList();
 		public State State { get; private set; }
 		public IError Error => Items.Select(i => i.Error).FirstOrDefault(e => e != null);
 		public TaskAction CurrentAction { get; private set; }
