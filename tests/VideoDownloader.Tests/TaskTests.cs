@@ -100,6 +100,8 @@ namespace VideoDownloader.Tests
 
 			var result = AutomationQualitySelector.SelectPlaylist(file, new AutomationParameters(AutoQuality.TV, _folder));
 			var task = TaskFactory.CreateTask(TaskParametersFactory.FromVideoSelectionResult(result, new PlaylistTaskInfo(result)), null);
+			var completed = 0;
+			task.Completed += (s, e) => Interlocked.Increment(ref completed);
 			Assert.Equal(State.Finished, RunToCompletion(task, () => task.Start(null)));
 
 			var videos = VideoSiteServer.Videos.Take(2).ToList();
@@ -110,6 +112,7 @@ namespace VideoDownloader.Tests
 			Assert.Equal(videos.Select(v => v.Title), titles);
 			Assert.Equal(url, task.Info.Url);
 			Assert.Equal(2, task.TempPathes.Count);
+			Assert.Equal(1, completed);
 
 			Assert.Equal(new[] { "VideoNotFound" }, MediaFileTests.Open(new MediaFile(null), url + "x"));
 		}

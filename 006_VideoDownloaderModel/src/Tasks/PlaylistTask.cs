@@ -168,10 +168,14 @@ namespace VideoDownloader.Model.Tasks
 
 		private void CheckCompleted()
 		{
-			var items = Items;
-			if (items.Any(i => i.State != State.Finished && i.State != State.Error)) return;
+			lock (_items)
+			{
+				if (_items.Any(i => i.State != State.Finished && i.State != State.Error)) return;
+				var state = _items.Any(i => i.State == State.Error) ? State.Error : State.Finished;
+				if (state == State) return;
+				State = state;
+			}
 
-			State = items.Any(i => i.State == State.Error) ? State.Error : State.Finished;
 			Completed?.Invoke(this, new CompletedEventArgs(Info));
 			StateChanged?.Invoke(this, new StateChangedEventArgs(State));
 			QueueItemCompleted?.Invoke(this, EventArgs.Empty);
