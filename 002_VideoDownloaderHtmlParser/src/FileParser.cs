@@ -44,7 +44,7 @@ namespace VideoDownloader.HtmlParser
 
 			AbstractInfo mediaInfo = null;
 			Error = _site.Parse(_urlFilePath, ref mediaInfo);
-			mediaInfo.m_url = _url;
+			if (mediaInfo != null) mediaInfo.m_url = _url;
 			return mediaInfo;
 		}
 

@@ -44,7 +44,7 @@ namespace VideoDownloader.HtmlParser
 			CheckInternet();
 			Uri uriAddress = new Uri(url);
 			// A refused or unreachable host throws a SocketException here.
-			new TcpClient(uriAddress.Host, uriAddress.Port);
+			new TcpClient(uriAddress.Host, uriAddress.Port).Close();
 		}
 
 		public static AbstractSite TryFind(ref string url)

@@ -1,7 +1,7 @@
 /*
  * Resolves a page address to a supported site and checks the connection and the host, then logs in
- * if needed and parses the page. GenerateSite must run before ParseSite, which returns null when
- * no site matched.
+ * if needed and parses the page. GenerateSite must run before ParseSite, and throws when no site
+ * matched.
  */
 using VideoDownloader.Interface;
 using NLog;
@@ -35,6 +35,7 @@ namespace VideoDownloader.HtmlParser
 		public void GenerateSite()
 		{
 			var site = HtmlParserHelper.TryFind(ref _url);
+			if (site == null) throw new UnsupportedSiteException();
 
 			HtmlParserHelper.IsAlive(_url);
 

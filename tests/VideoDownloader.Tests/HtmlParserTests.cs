@@ -51,12 +51,12 @@ namespace VideoDownloader.Tests
 		}
 
 		[Fact]
-		public void AddressOfNoSupportedSiteGivesNoInfo()
+		public void AddressOfNoSupportedSiteGivesTheUnsupportedSiteCode()
 		{
 			var parser = Parse("http://localhost:" + _site.Server.Port + "/watch?v=aaaaaaaaaa1");
 
 			Assert.Null(parser.MediaInfo);
-			Assert.Equal(0u, parser.Error);
+			Assert.Equal(65u, parser.Error);
 			Assert.Equal(SiteID.UNKNOWN, parser.CurrentSite);
 		}
 
