@@ -30,6 +30,7 @@ namespace VideoDownloader
         private const string CALL_STACK_TRACE_DIRECTORY = "SYTEREX\\BriraRex";
         private const string APP_DATA_DIRECTORY = "SYTEREX\\BriraRex";
         private static Semaphore _starterSemaphore;
+        private static Mutex _workingMutex;
         private static Logger _logger;
         private static Stopwatch _stopwatch;
         private static string _callStackTraceUiPath;
@@ -116,7 +117,7 @@ namespace VideoDownloader
                 _logger.ErrorException("Unhandled exception captured", e);
             }
 
-            Current.Shutdown();
+            Current.Dispatcher.Invoke(new Action(Current.Shutdown));
         }
 
         [SuppressMessage("Microsoft.Usage", "CA2213:DisposableFieldsShouldBeDisposed", Justification = "App no need in disposing of Window.")]
@@ -143,7 +144,7 @@ namespace VideoDownloader
             
             viewModel.LoadPersistentTasks();    
 
-            var mutex = new Mutex(true, "Global\\DownloaderWorkingMutex", out createdNew);
+            _workingMutex = new Mutex(true, "Global\\DownloaderWorkingMutex", out createdNew);
             if (!createdNew)
             {
                 _logger.Warn("Couldn't create mutex.");

@@ -75,6 +75,12 @@ namespace VideoDownloader.Common
             }
         }   
 
+        protected override void OnClosed(EventArgs e)
+        {
+            Application.Current.NavigationFailed -= Current_NavigationFailed;
+            base.OnClosed(e);
+        }
+
         #region MouseLeftButtonUp
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e) 

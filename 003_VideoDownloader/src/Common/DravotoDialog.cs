@@ -157,7 +157,7 @@ namespace VideoDownloader.Common
 
 		public DravotoDialog(Window owner, string caption, string text, DravotoDialogButton dialogButton)
 		{
-			Caption = "";
+			SetCaption("", DravotoDialogIcon.Information);
 			CaptionText = caption;
 			Text = text;
 			SetButton(dialogButton);
@@ -625,7 +625,7 @@ namespace VideoDownloader.Common
 
         public DravotoDialogResult ShowDravotoDialog(Dispatcher dispatcher)
         {
-            Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
+            dispatcher.Invoke(DispatcherPriority.Normal, new ThreadStart(() =>
             {
                 this.viewDialog = new DravotoDialogView();
                 this.viewDialog.DataContext = this;
@@ -871,14 +871,12 @@ namespace VideoDownloader.Common
                     break;
 
                 case DravotoDialogIcon.none:
-                    img.UriSource = new Uri("", UriKind.RelativeOrAbsolute);
                     ImgVisible = Visibility.Collapsed;
-                    break;
+                    return null;
 
                 default:
-                    img.UriSource = new Uri("", UriKind.RelativeOrAbsolute);
                     ImgVisible = Visibility.Collapsed;
-                    break;
+                    return null;
             }
 
             img.EndInit();

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 
 namespace VideoDownloader.Common
 {
-    /// <summary>The shell's display name and icon of a file or folder.</summary>
+    /// <summary>The shell's display name and icon of a file or folder, and the calls that free the handles.</summary>
     public static class IconInfo
     {
         [Flags]
@@ -29,5 +29,11 @@ namespace VideoDownloader.Common
 
         [DllImport("shell32.dll", CharSet = CharSet.Auto)]
         public static extern IntPtr SHGetFileInfo(string pszPath, uint dwFileAttributes, ref SHFILEINFO psfi, uint cbFileInfo, FileInfoFlags uFlags);
+
+        [DllImport("user32.dll")]
+        public static extern bool DestroyIcon(IntPtr hIcon);
+
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
     }
 }

@@ -236,10 +236,16 @@ namespace VideoDownloader.Common
 
                 if (icon != null)
                 {
-                    BitmapSource imgSource = Imaging.CreateBitmapSourceFromHBitmap(icon.ToBitmap().GetHbitmap(),
+                    var bitmap = icon.ToBitmap();
+                    var hBitmap = bitmap.GetHbitmap();
+                    BitmapSource imgSource = Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                         IntPtr.Zero,
                         Int32Rect.Empty,
                         BitmapSizeOptions.FromEmptyOptions());
+                    IconInfo.DeleteObject(hBitmap);
+                    bitmap.Dispose();
+                    IconInfo.DestroyIcon(icon.Handle);
+                    icon.Dispose();
 
                     return imgSource;
                 }

@@ -34,7 +34,7 @@ namespace VideoDownloader.Converters
 
 			if (ts.TotalSeconds > 0)
 			{
-				if (ts.TotalHours <= 1)
+				if (ts.TotalHours < 1)
 				{
 					sb.Append(ts.Minutes);
 				}

@@ -110,6 +110,7 @@ namespace VideoDownloader.CustomControls
 
                 OnPropertyChanged("SelectedItemValueCountLimit");
                 OnPropertyChanged("IsDownloadsCountUnlimited");
+                OnPropertyChanged("GreenSquareVisible");
             }
         }
 
@@ -153,6 +154,7 @@ namespace VideoDownloader.CustomControls
 
                 OnPropertyChanged("SelectedItemValueSpeedLimit");
                 OnPropertyChanged("IsSpeedUnlimited");
+                OnPropertyChanged("RegSquareVisible");
             }
         }
 
@@ -186,7 +188,9 @@ namespace VideoDownloader.CustomControls
             OnPropertyChanged("SelectedCount");
 
             OnPropertyChanged("IsSpeedUnlimited");
+            OnPropertyChanged("RegSquareVisible");
             OnPropertyChanged("IsDownloadsCountUnlimited");
+            OnPropertyChanged("GreenSquareVisible");
         }
 
     }

@@ -66,7 +66,8 @@ namespace VideoDownloader.Services
         {
             this._speedLimits = new List<int>();
             this._deltasForSpeedLimitCollection = new List<int>() { 1, 1, 5, 10, 25, 50 };
-            this.CurrentSpeedLimitString = currentSpeed;
+            this._currentSpeed = StringToIntSpeedLimitsConverter(currentSpeed);
+            this.ChangeSpeedLimitCollection();
         }
 
         #endregion
@@ -78,6 +79,7 @@ namespace VideoDownloader.Services
         {
             var currentSpeedCollection = new List<int>();
             currentSpeedCollection.Add(currentSpeed);
+            this.CurrentSpeedLimit = currentSpeed;
             return CreateStringCollection(this._speedLimits);
         }
 
@@ -248,7 +250,7 @@ namespace VideoDownloader.Services
             }
             catch (System.Exception)
             {
-                return -1;
+                return 0;
             }
         }
 

@@ -73,10 +73,10 @@ namespace VideoDownloader.Services
             {
                 var serializer = new XmlSerializer(typeof(List<DictionaryElement>));
 
-                var reader = new StreamReader(this._playlistDictionaryPath);
-
-                dictionary = (List<DictionaryElement>)serializer.Deserialize(reader);
-                reader.Close();
+                using (var reader = new StreamReader(this._playlistDictionaryPath))
+                {
+                    dictionary = (List<DictionaryElement>)serializer.Deserialize(reader);
+                }
             }
             catch (Exception)
             {

@@ -85,6 +85,7 @@ namespace VideoDownloader.Services
                 };
 
             popupMessageViewModel.ShowRequest += (sender) => popupMessageView.Show();
+            popupMessageViewModel.MessageClosed += (sender) => ViewModelToViewDictionary.Remove(popupMessageViewModel);
 
             for (int i = 0; i < MessageQueue.Count; i++)
             {
@@ -97,7 +98,7 @@ namespace VideoDownloader.Services
                 }
             }
 
-            if (MessageQueue.Count <= MaxMessagesCount)
+            if (MessageQueue.Count < MaxMessagesCount)
             {
                 MessageQueue.Add(popupMessageViewModel);
                 SetPosition(popupMessageView, MessageQueue.Count - 1);

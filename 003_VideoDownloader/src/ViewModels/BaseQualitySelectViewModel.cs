@@ -141,6 +141,8 @@ namespace VideoDownloader.ViewModels
           OnPropertyChanged("OutputFileIndex");
           return;
         }
+        _outputFileIndex = -1;
+        OnPropertyChanged("OutputFileIndex");
       }
     }
 

@@ -369,6 +369,10 @@ namespace VideoDownloader.ViewModels
                 {
                     index--;
                 }
+                else
+                {
+                    index++;
+                }
 
                 if (index < collection.Count)
                 {
@@ -694,6 +698,7 @@ namespace VideoDownloader.ViewModels
                 }
                 _proxyEnabled = value;
                 OnPropertyChanged("ProxyEnabled");
+                OnPropertyChanged("ProxyDisabled");
                 OnPropertyChanged("ProxyAuthorizationEnabled");
             }
         }
@@ -753,7 +758,7 @@ namespace VideoDownloader.ViewModels
                     return;
                 }
                 _proxyUserLogin = value;
-                OnPropertyChanged("ProxyUserLoging");
+                OnPropertyChanged("ProxyUserLogin");
             }
         }
 

@@ -80,7 +80,7 @@ namespace VideoDownloader.ViewModels
         {
             RegroupAccounts(Accounts);
             UserSettings.Instance.Accounts.Clear();
-            UserSettings.Instance.Accounts.AddRange(Accounts.Select(accountViewModel => accountViewModel.Account));
+            UserSettings.Instance.Accounts.AddRange(Accounts.Where(accountViewModel => accountViewModel != AccountViewModel.Empty).Select(accountViewModel => accountViewModel.Account));
         }
 
         private static List<AccountViewModel> GroupAccounts(IEnumerable<AccountViewModel> accounts)

@@ -182,7 +182,7 @@ namespace VideoDownloader.ViewModels
 			else
 			{
 				Mediator<ViewModelMessage>.Instance.NotifyColleagues(ViewModelMessage.ConfirmNewAccountAddition, this);
-				UserSettings.Instance.LastSelectedAccountType = this.SelectedAccountType.Site;
+				UserSettings.Instance.LastSelectedAccountType = this.Site;
 			}
 		}
 

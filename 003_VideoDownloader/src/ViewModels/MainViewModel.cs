@@ -94,7 +94,7 @@ namespace VideoDownloader.ViewModels
             {
                 if (_socialButtonsViewModel == value) return;
                 _socialButtonsViewModel = value;
-                OnPropertyChanged("AdvertisingMainPageViewModel"); 
+                OnPropertyChanged("SocialButtonsViewModel"); 
             }
         }
 
@@ -886,6 +886,10 @@ namespace VideoDownloader.ViewModels
                 {
                     type = PopupMessageType.DownloadError;
                 }
+                else
+                {
+                    type = PopupMessageType.ConversionError;
+                }
             }
             _dispatcher.Invoke(
                 new Action(
@@ -912,13 +916,13 @@ namespace VideoDownloader.ViewModels
                 ShowPopupMessage(task as ISubtask);
             }
 
-            Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+            _dispatcher.Invoke(DispatcherPriority.Normal,
                                                 new Action(UpdateTotalProgressAndState));
       }
 
         private void TaskProgressChanged(object sender, EventArgs e)
         {
-            Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+            _dispatcher.Invoke(DispatcherPriority.Normal,
                                                 new Action(UpdateTotalProgress));
         }
 
@@ -934,7 +938,7 @@ namespace VideoDownloader.ViewModels
 
         private void TaskViewModelStatusChanged(object sender, EventArgs e)
         {
-            Dispatcher.CurrentDispatcher.Invoke(DispatcherPriority.Normal,
+            _dispatcher.Invoke(DispatcherPriority.Normal,
                                                 new Action(UpdateTotalProgressState));
         }
         

@@ -384,8 +384,8 @@ namespace VideoDownloader.ViewModels
         public override void Start(object parameters)
         {
             var fileParser = new HtmlParser.WebsiteParser(this.URL);
-            ThreadPool.QueueUserWorkItem(o => this._mediaFile.Open(fileParser));
             this.State = ParsingState.Opening;
+            ThreadPool.QueueUserWorkItem(o => this._mediaFile.Open(fileParser));
         }
 
         public override void StartAndQueue()

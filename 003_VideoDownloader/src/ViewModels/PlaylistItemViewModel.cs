@@ -67,6 +67,7 @@ namespace VideoDownloader.ViewModels
 
                 this.OnPropertyChanged("CurrentAction");
                 this.OnPropertyChanged("IsDetecting");
+                this.OnPropertyChanged("IsQueued");
                 this.OnPropertyChanged("IsQueuedAndNotDetecting");
                 this.OnPropertyChanged("ActionString");
             }

@@ -53,6 +53,8 @@ namespace VideoDownloader.ViewModels
             var bitmap = (System.Drawing.Bitmap)resource;
             var stream = new MemoryStream();
             bitmap.Save(stream, ImageFormat.Png);
+            bitmap.Dispose();
+            stream.Position = 0;
             source.BeginInit();
             source.StreamSource = stream;
             source.EndInit();

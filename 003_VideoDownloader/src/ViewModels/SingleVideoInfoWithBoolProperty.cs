@@ -134,8 +134,8 @@ namespace VideoDownloader.ViewModels
             }
             else
             {
-                var directoryToOpen = Path.GetDirectoryName(_outputPath);
-                if (directoryToOpen != null && !Directory.Exists(directoryToOpen))
+                var directoryToOpen = string.IsNullOrEmpty(_outputPath) ? null : Path.GetDirectoryName(_outputPath);
+                if (directoryToOpen == null || !Directory.Exists(directoryToOpen))
                 {
                     return;
                 }

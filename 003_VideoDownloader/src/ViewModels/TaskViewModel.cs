@@ -598,6 +598,7 @@ namespace VideoDownloader.ViewModels
                 else
                 {
                     _logger.Info("Cannot open folder for Full episodes task");
+                    return;
                 }
             }
             else if (File.Exists(outputPath))

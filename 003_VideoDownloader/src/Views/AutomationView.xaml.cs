@@ -94,12 +94,14 @@ namespace VideoDownloader.Views
 
         private static string SelectFolder()
         {
-            var folderBrowser = new FolderBrowserDialog();
-            folderBrowser.ShowNewFolderButton = true;
+            using (var folderBrowser = new FolderBrowserDialog())
+            {
+                folderBrowser.ShowNewFolderButton = true;
 
-            var result = folderBrowser.ShowDialog();
-            if (result != DialogResult.OK) return null;
-            return folderBrowser.SelectedPath;
+                var result = folderBrowser.ShowDialog();
+                if (result != DialogResult.OK) return null;
+                return folderBrowser.SelectedPath;
+            }
         }
     }
 }

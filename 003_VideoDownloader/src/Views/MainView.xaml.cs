@@ -44,7 +44,6 @@ namespace VideoDownloader.Views
         /// </summary>
         private void SubscribeToEvents()
         {
-            SizeChanged += MainViewSizeChanged;                                                        
             UserSettings.Instance.SettingsSaved += InstanceSettingsSaved;  
             Loaded += MainViewLoaded;
             SizeChanged += MainViewSizeChanged;
