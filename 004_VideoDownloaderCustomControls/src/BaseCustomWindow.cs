@@ -19,7 +19,7 @@ namespace VideoDownloader.CustomControls
     #region Public Fields
 
     public static readonly DependencyProperty HasCloseButtonProperty = DependencyProperty.Register("HasCloseButton",
-        typeof(bool), typeof(PopupMessage), new PropertyMetadata(true, OnHasCloseButtonChanged));
+        typeof(bool), typeof(BaseCustomWindow), new PropertyMetadata(true, OnHasCloseButtonChanged));
 
     public static readonly DependencyProperty BeforeCloseCommandProperty = DependencyProperty.Register(
         "BeforeCloseCommand", typeof(ICommand), typeof(BaseCustomWindow));
@@ -90,6 +90,7 @@ namespace VideoDownloader.CustomControls
 
       if (HideAnimation != null && HideAnimationType != AnimationType.None)
       {
+        HideAnimation.Completed -= WindowHideAnimationCompleted;
         HideAnimation.Completed += WindowHideAnimationCompleted;
         BeginStoryboard(HideAnimation);
       }
@@ -208,7 +209,7 @@ namespace VideoDownloader.CustomControls
 
     private static void OnHasCloseButtonChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      var popupMessage = (PopupMessage)d;
+      var popupMessage = (BaseCustomWindow)d;
 
       if (popupMessage.CloseButton != null)
       {

@@ -304,6 +304,7 @@ namespace VideoDownloader.CustomControls
             this.Popup = this.GetTemplateChild(PartPopup) as NotTopmostPopup;
             this.DropContent = this.GetTemplateChild(PartDropContent) as DropOutContent;
 
+            this.KeyUp -= this.DropOut_KeyUp;
             this.KeyUp += this.DropOut_KeyUp;
 
             this.SubscribeToTemplatePartsEvents();
@@ -347,6 +348,7 @@ namespace VideoDownloader.CustomControls
                 UpdatePopupPlacement(this, this.Orientation, this.PlacementPoint);
             }
 
+            this.UnsubscribeFromCloseButtonClick();
             this.SubscribeToCloseButtonClick();
         }
 

@@ -1,6 +1,9 @@
 #pragma warning disable 1591
 namespace VideoDownloader.CustomControls
 {
+    using System.Runtime.InteropServices;
+
+    [StructLayout(LayoutKind.Sequential)]
     public class MONITORINFOEX
     {
         public int cbSize;
@@ -11,6 +14,7 @@ namespace VideoDownloader.CustomControls
 
         public int dwFlags;
 
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 32)]
         public char[] szDevice;
     }
 }

@@ -716,6 +716,13 @@ namespace VideoDownloader.CustomControls
         {
             _hwndSource = PresentationSource.FromVisual(this) as HwndSource;
             _helper = new WindowInteropHelper(this);
+            var monitorInfo = new MONITORINFOEX();
+            monitorInfo.cbSize = Marshal.SizeOf(monitorInfo);
+            if (_hwndSource != null && GetMonitorInfo(new HandleRef(this, MonitorFromWindow(_helper.Handle, MONITOR_DEFAULTTONEAREST)), monitorInfo))
+            {
+                _dpiIndependentSize = _hwndSource.CompositionTarget.TransformFromDevice.Transform(
+                    new Point(monitorInfo.rcWork.Right - monitorInfo.rcWork.Left, monitorInfo.rcWork.Bottom - monitorInfo.rcWork.Top));
+            }
             if (_dpiIndependentSize != default(Point))
             {
                 MaxHeight = _dpiIndependentSize.Y + (ShadowDecorator != null
@@ -770,6 +777,7 @@ namespace VideoDownloader.CustomControls
             if (_sizeToContentChanged)
             {
                 SizeToContent = _sizeToContentStorage;
+                _sizeToContentChanged = false;
             }
             HasShadow = true;
             Margin = new Thickness(ShadowDecorator.ShadowSize);
@@ -780,6 +788,7 @@ namespace VideoDownloader.CustomControls
             if (_allowsResizeChanged)
             {
                 AllowsResizing = _tempAllowResize;
+                _allowsResizeChanged = false;
             }
         }
 

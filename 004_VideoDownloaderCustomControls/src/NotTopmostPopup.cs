@@ -10,6 +10,9 @@ namespace VideoDownloader.CustomControls
 {
 	public class NotTopmostPopup : System.Windows.Controls.Primitives.Popup
 	{
+		private const int SWP_NOSIZE = 0x0001;
+		private const int SWP_NOACTIVATE = 0x0010;
+
 		[DllImport("user32.dll")]
 		private static extern bool GetWindowRect(IntPtr hWnd, out RECT lpRect);
 
@@ -33,10 +36,16 @@ namespace VideoDownloader.CustomControls
 			IntPtr handle = hwndSource.Handle;
 			if (GetWindowRect(handle, out rect))
 			{
-				SetWindowPos(handle, -2, rect.Left, rect.Top, (int)base.Width, (int)base.Height, 0);
+				SetWindowPos(handle, -2, rect.Left, rect.Top, (int)base.Width, (int)base.Height, SWP_NOSIZE | SWP_NOACTIVATE);
 			}
 			SubscribeToLocationChanged();
 			base.OnOpened(e);
+		}
+
+		protected override void OnClosed(EventArgs e)
+		{
+			UnsubscribeToLocationChanged();
+			base.OnClosed(e);
 		}
 
 		private void PlacementParentWindowLocationChanged(object sender, EventArgs e)

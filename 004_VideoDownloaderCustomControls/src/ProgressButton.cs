@@ -118,12 +118,21 @@ namespace VideoDownloader.CustomControls
 					diameter = evenHeight;
 					EllipseProgress.Height = evenHeight;
 				}
+				else
+				{
+					EllipseProgress.Width = diameter;
+					EllipseProgress.Height = diameter + 1;
+				}
 				EllipseProgress.Background = BlueBrush;
 			}
 			WhiteDisc = GetTemplateChild("WhiteDisc") as Border;
 			BlueBrushOfWhiteDisc = new LinearGradientBrush(Color.FromRgb(33, 167, 238), Color.FromRgb(21, 133, 186), new System.Windows.Point(0.5, 0.0), new System.Windows.Point(0.5, 1.0));
 			RedBrushOfWhiteDisc = new SolidColorBrush(Color.FromRgb(215, 204, 204));
 			WhiteDisc.BorderBrush = BlueBrushOfWhiteDisc;
+			base.MouseEnter -= ProgressButton_MouseEnter;
+			base.MouseLeave -= ProgressButton_MouseLeave;
+			base.PreviewMouseDown -= ProgressButton_PreviewMouseDown;
+			base.PreviewMouseUp -= ProgressButton_PreviewMouseUp;
 			base.MouseEnter += ProgressButton_MouseEnter;
 			base.MouseLeave += ProgressButton_MouseLeave;
 			base.PreviewMouseDown += ProgressButton_PreviewMouseDown;
@@ -136,7 +145,7 @@ namespace VideoDownloader.CustomControls
 			if (progressButton != null && progressButton.EllipseProgress != null)
 			{
 				progressButton.MaxProgress = (double)e.NewValue;
-				progressButton.Progress = progressButton.Progress;
+				OnProgressPropertyChanged(d, new DependencyPropertyChangedEventArgs(ProgressProperty, progressButton.Progress, progressButton.Progress));
 			}
 		}
 
@@ -191,6 +200,11 @@ namespace VideoDownloader.CustomControls
 				int evenHeight = hoverSize + 1;
 				hoverSize = evenHeight;
 				EllipseProgress.Height = evenHeight;
+			}
+			else
+			{
+				EllipseProgress.Width = hoverSize;
+				EllipseProgress.Height = hoverSize + 1;
 			}
 		}
 

@@ -157,7 +157,7 @@ namespace VideoDownloader.CustomControls
       }
       int leftVisibleIndex = (int)Math.Abs(Math.Round(Canvas.GetLeft(MovingHost) / ItemWidth));
       double width = ActualWidth - LeftScrollButton.ActualWidth - RightScrollButton.ActualWidth;
-      int calcTotalItemsOnScreen = (int)Math.Floor(width / ItemWidth);
+      int calcTotalItemsOnScreen = Math.Max(1, (int)Math.Floor(width / ItemWidth));
       if (calcTotalItemsOnScreen > Items.Count)
       {
         _totalitemsOnScreen = Items.Count;
@@ -314,14 +314,18 @@ namespace VideoDownloader.CustomControls
       LeftFillBorder = GetTemplateChild(PartLeftFillBorder) as Border;
       RightFillBorder = GetTemplateChild(PartRightFillBorder) as Border;
 
+      MouseWheel -= ScrollPanel_MouseWheel;
       MouseWheel += ScrollPanel_MouseWheel;
+      Loaded -= ScrollPanel_Loaded;
       Loaded += ScrollPanel_Loaded;
 
       Window parentWindow = Window.GetWindow(this);
       if (parentWindow != null)
       {
+        parentWindow.StateChanged -= ParentWindowStateChanged;
         parentWindow.StateChanged += ParentWindowStateChanged;
       }
+      SizeChanged -= ScrollPanel_SizeChanged;
       SizeChanged += ScrollPanel_SizeChanged;
 
       SubscribeToTemplatePartsEvents();
@@ -397,7 +401,7 @@ namespace VideoDownloader.CustomControls
         ((int)e.NewValue >= 0 && (int)e.NewValue < panel.Items.Count))
       {
         Canvas.SetLeft(panel.MovingHost,
-          Canvas.GetLeft(panel.MovingHost) - (int)e.NewValue * panel.ItemWidth);
+          -(int)e.NewValue * panel.ItemWidth);
 
         panel.UpdateItemsPosition();
       }

@@ -209,7 +209,7 @@ namespace VideoDownloader.CustomControls
 
             var totalWidthToFill = this.ActualWidth - this.LeftScrollButton.ActualWidth - this.RightScrollButton.ActualWidth;
 
-            var totalItemsInWidth = (int)Math.Floor(totalWidthToFill / this.ItemWidth);
+            var totalItemsInWidth = Math.Max(1, (int)Math.Floor(totalWidthToFill / this.ItemWidth));
 
             if (totalItemsInWidth > this.Items.Count)
             {
@@ -311,7 +311,7 @@ namespace VideoDownloader.CustomControls
 
                     this._velocity = BaseVelocity;
 
-                    var movingItemsNumber1 = this.Items.Count - this.RightItemIndex;
+                    var movingItemsNumber1 = this.Items.Count - 1 - this.RightItemIndex;
 
                     this._widthToScroll -= this.ItemWidth * movingItemsNumber1;
 
@@ -449,15 +449,19 @@ namespace VideoDownloader.CustomControls
             this.LeftPanel.MouseDown += this.LeftCirclesPanel_PreviewMouseDown;
             this.RightPanel.MouseDown += this.RightCirclesPanel_PreviewMouseDown;
 
+            this.MouseWheel -= this.ScrollPanel_MouseWheel;
             this.MouseWheel += this.ScrollPanel_MouseWheel;
+            this.Loaded -= this.ScrollPanel_Loaded;
             this.Loaded += this.ScrollPanel_Loaded;
             var mainWindow = Window.GetWindow(this);
 
             if (mainWindow != null)
             {
+                mainWindow.StateChanged -= this.ParentWindowStateChanged;
                 mainWindow.StateChanged += this.ParentWindowStateChanged;
             }
 
+            this.SizeChanged -= this.ScrollPanel_SizeChanged;
             this.SizeChanged += this.ScrollPanel_SizeChanged;
 
             this.SubscribeToTemplatePartsEvents();
@@ -516,7 +520,7 @@ namespace VideoDownloader.CustomControls
                 && ((int)e.NewValue >= 0 && (int)e.NewValue < scrollPanel.Items.Count))
             {
                 Canvas.SetLeft(
-                    scrollPanel.MovingHost, Canvas.GetLeft(scrollPanel.MovingHost) - (int)e.NewValue * scrollPanel.ItemWidth);
+                    scrollPanel.MovingHost, -(int)e.NewValue * scrollPanel.ItemWidth);
                 scrollPanel.UpdateItemsPosition();
             }
         }
@@ -573,7 +577,7 @@ namespace VideoDownloader.CustomControls
                     var movingDirection = this._widthToScroll > 0 ? 1 : -1;
                     this._widthToScroll -= this.ItemWidth * movingItemsNumber * movingDirection;
 
-                    var itemsToMove = (int)(this.ItemWidth * movingItemsNumber * movingDirection);
+                    var itemsToMove = (int)(movingItemsNumber * movingDirection);
 
                     this.LeftItemIndex += itemsToMove;
                     this.RightItemIndex += itemsToMove;
@@ -591,7 +595,7 @@ namespace VideoDownloader.CustomControls
                     var movingDirection = this._widthToScroll > 0 ? 1 : -1;
                     this._widthToScroll -= this.ItemWidth * movingItemsNumber * movingDirection;
 
-                    var itemsToMove = (int)(this.ItemWidth * movingItemsNumber * movingDirection);
+                    var itemsToMove = (int)(movingItemsNumber * movingDirection);
 
                     this.LeftItemIndex += itemsToMove;
                     this.RightItemIndex += itemsToMove;

@@ -121,7 +121,7 @@ namespace VideoDownloader.CustomControls
 
 			// A Password set before the template existed had no part to reach. Replaying the
 			// change here copies it into the visible part.
-			if (!string.IsNullOrWhiteSpace(Password))
+			if (!string.IsNullOrEmpty(Password))
 			{
 				OnPasswordChanged(this, new DependencyPropertyChangedEventArgs(PasswordProperty, Password, Password));
 			}
@@ -242,10 +242,10 @@ namespace VideoDownloader.CustomControls
 			{
 				if (box.ShowPassword)
 				{
-					box.TextBox.SelectAll();
+					box.TextBox?.SelectAll();
 				}
 				else
-					box.PasswordBox.SelectAll();
+					box.PasswordBox?.SelectAll();
 			}
 		}
 

@@ -122,8 +122,8 @@ namespace VideoDownloader.CustomControls
 		public void Show(IntPtr windowHandle, int x, int y)
 		{
 			RECT lprc = new RECT();
-			_systemMenu = GetSystemMenu(windowHandle, false);
-			int cmd = TrackPopupMenu(_systemMenu.ToInt32(), TPM_RETURNCMD, x, y, 0, windowHandle.ToInt32(), ref lprc);
+			IntPtr systemMenu = GetSystemMenu(windowHandle, false);
+			int cmd = TrackPopupMenu(systemMenu.ToInt32(), TPM_RETURNCMD, x, y, 0, windowHandle.ToInt32(), ref lprc);
 			// A result of 0 means nothing was chosen, so no message is sent.
 			if (cmd > 0)
 			{

@@ -81,13 +81,18 @@ namespace VideoDownloader.CustomControls.Commands
 
 			if (oldCommand != null)
 			{
-				oldCommand.CanExecuteChanged -= reference.CanExecuteChanged;
+				oldCommand.CanExecuteChanged -= reference.OnCommandCanExecuteChanged;
 			}
 
 			if (newCommand != null)
 			{
-				newCommand.CanExecuteChanged += reference.CanExecuteChanged;
+				newCommand.CanExecuteChanged += reference.OnCommandCanExecuteChanged;
 			}
+		}
+
+		private void OnCommandCanExecuteChanged(object sender, EventArgs e)
+		{
+			CanExecuteChanged?.Invoke(this, e);
 		}
 	}
 }
