@@ -209,11 +209,11 @@ namespace VideoDownloader.CustomControls
 
     private static void OnHasCloseButtonChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
-      var popupMessage = (BaseCustomWindow)d;
+      var window = (BaseCustomWindow)d;
 
-      if (popupMessage.CloseButton != null)
+      if (window.CloseButton != null)
       {
-        popupMessage.CloseButton.Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed;
+        window.CloseButton.Visibility = (bool)e.NewValue ? Visibility.Visible : Visibility.Collapsed;
       }
     }
 

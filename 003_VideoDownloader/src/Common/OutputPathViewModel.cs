@@ -245,7 +245,6 @@ namespace VideoDownloader.Common
                     IconInfo.DeleteObject(hBitmap);
                     bitmap.Dispose();
                     IconInfo.DestroyIcon(icon.Handle);
-                    icon.Dispose();
 
                     return imgSource;
                 }
