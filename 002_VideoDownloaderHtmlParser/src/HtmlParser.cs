@@ -21,20 +21,20 @@ namespace VideoDownloader.HtmlParser
 		private readonly ISiteParserFactory _factory;
 
 
-		private readonly ISiteParser _parameters;
+		private readonly ISiteParser _siteParser;
 		private BackgroundWorker _worker;
 
-		public HtmlParser(ISiteParser parameters) : this(parameters, new SiteParserFactory())
+		public HtmlParser(ISiteParser siteParser) : this(siteParser, new SiteParserFactory())
 		{
 		}
 
-		public HtmlParser(ISiteParser parameters, ISiteParserFactory factory)
+		public HtmlParser(ISiteParser siteParser, ISiteParserFactory factory)
 		{
-			_parameters = parameters;
+			_siteParser = siteParser;
 			_factory = factory;
 		}
 
-		public SiteID CurrentSite => _parameters?.SiteID ?? SiteID.UNKNOWN;
+		public SiteID CurrentSite => _siteParser?.SiteID ?? SiteID.UNKNOWN;
 
 		public uint Error { get; private set; }
 
@@ -65,10 +65,10 @@ namespace VideoDownloader.HtmlParser
 			_worker.RunWorkerCompleted += WorkerOpenCompleted;
 			_worker.WorkerSupportsCancellation = true;
 
-			_worker.RunWorkerAsync(_parameters);
+			_worker.RunWorkerAsync(_siteParser);
 		}
 
-		private AbstractInfo CreateInfo(ISiteParser parameters)
+		private AbstractInfo CreateInfo(ISiteParser siteParser)
 		{
 			Error = 0;
 
@@ -80,7 +80,7 @@ namespace VideoDownloader.HtmlParser
 				// Exceptions here become codes: 65 for an unsupported site, 134 for no internet,
 				// 142 for a proxy failure, socket errors through ConnectionError, and 67 for
 				// anything else.
-				parameters.GenerateSite();
+				siteParser.GenerateSite();
 			}
 			catch (UnsupportedSiteException ex)
 			{
@@ -119,34 +119,34 @@ namespace VideoDownloader.HtmlParser
 			}
 
 			// Error is still 0 here and is handed to the site parser, whose own code comes back.
-			var res = ProcessSite(parameters);
+			var res = ProcessSite(siteParser);
 
 			// Code 74 means a redirect. A fresh page parser opens the redirect address and resets
 			// Error, and its result takes the first page's address, site and redirect. If that
 			// nested run yields null, the first result is returned with the nested error code.
 			if (Error == 74)
 			{
-				var m = CreateInfo(_factory.CreateWith(res.m_redirectUrl));
-				if (m != null)
+				var redirected = CreateInfo(_factory.CreateWith(res.m_redirectUrl));
+				if (redirected != null)
 				{
-					m.m_redirectUrl = res.m_redirectUrl;
-					m.m_url = res.m_url;
-					m.m_siteID = res.m_siteID;
-					return m;
+					redirected.m_redirectUrl = res.m_redirectUrl;
+					redirected.m_url = res.m_url;
+					redirected.m_siteID = res.m_siteID;
+					return redirected;
 				}
 			}
 
 			return res;
 		}
 
-		private AbstractInfo ProcessSite(ISiteParser parameters)
+		private AbstractInfo ProcessSite(ISiteParser siteParser)
 		{
 			try
 			{
-				AbstractInfo ans = parameters.ParseSite(Error, ErrorMessage);
+				AbstractInfo ans = siteParser.ParseSite(Error, ErrorMessage);
 
-				Error = parameters.Error;
-				ErrorMessage = parameters.ErrorMessage;
+				Error = siteParser.Error;
+				ErrorMessage = siteParser.ErrorMessage;
 
 				return ans;
 			}
@@ -155,8 +155,7 @@ namespace VideoDownloader.HtmlParser
 				ErrorMessage = "Exeption in ProcessSite: " + ex.Message + " " + ex.StackTrace;
 				_logger.Warn(ErrorMessage);
 				// A ParserException that carries no code of its own maps to 66.
-				uint exError = (!ex.Error.HasValue) ? 66 : ex.Error.Value;
-				Error = exError;
+				Error = ex.Error ?? 66;
 			}
 			catch (WebException ex)
 			{
