@@ -186,7 +186,7 @@ namespace VideoDownloader.CustomControls
 
 		private void InitializeCloseButton()
 		{
-			CloseButton = GetTemplateChild("PART_CloseButton") as Button;
+			CloseButton = GetTemplateChild(CloseButtonName) as Button;
 			if (CloseButton != null)
 			{
 				if (CanCancel)
@@ -200,39 +200,39 @@ namespace VideoDownloader.CustomControls
 
 		private void InitializeWaitingAnimation()
 		{
-			_image = (Image)GetTemplateChild("image");
-			_inverseImage = (Image)GetTemplateChild("image_inverse");
+			_image = (Image)GetTemplateChild(AnimationImage);
+			_inverseImage = (Image)GetTemplateChild(InversedAnimationImage);
 			if (_image == null || _inverseImage == null)
 			{
 				return;
 			}
-			RegisterName("image", _image);
-			RegisterName("image_inverse", _inverseImage);
-			_ballStoryboard = (Storyboard)TryFindResource("PART_WaitingAnimation");
+			RegisterName(AnimationImage, _image);
+			RegisterName(InversedAnimationImage, _inverseImage);
+			_ballStoryboard = (Storyboard)TryFindResource(WaitingAnimation);
 		}
 
 		private void InitializeWindowAnimation()
 		{
-			_mainBorder = (Border)GetTemplateChild("PART_MainBorder");
+			_mainBorder = (Border)GetTemplateChild(WindowBasement);
 			if (_mainBorder == null)
 			{
 				return;
 			}
-			RegisterName("PART_MainBorder", _mainBorder);
-			_windowShowAnimation = (Storyboard)TryFindResource("PART_WindowShowAnimation");
-			_windowHideAnimation = ((Storyboard)TryFindResource("PART_WindowHideAnimation")).Clone();
+			RegisterName(WindowBasement, _mainBorder);
+			_windowShowAnimation = (Storyboard)TryFindResource(WindowShowAnimation);
+			_windowHideAnimation = ((Storyboard)TryFindResource(WindowHideAnimation)).Clone();
 		}
 
 		public override void OnApplyTemplate()
 		{
 			UnsubscribeToTemplatePartsEvents();
-			base.SourceInitialized -= AnalogWaiting_SourceInitialized;
+			SourceInitialized -= AnalogWaiting_SourceInitialized;
 			base.OnApplyTemplate();
 			InitializeWaitingAnimation();
 			InitializeWindowAnimation();
 			InitializeCloseButton();
-			base.KeyUp += AnalogWaiting_KeyUp;
-			base.SourceInitialized += AnalogWaiting_SourceInitialized;
+			KeyUp += AnalogWaiting_KeyUp;
+			SourceInitialized += AnalogWaiting_SourceInitialized;
 			SubscribeToTemplatePartsEvents();
 		}
 

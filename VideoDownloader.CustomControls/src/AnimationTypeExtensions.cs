@@ -1,12 +1,10 @@
-using System.Runtime.CompilerServices;
-
 namespace VideoDownloader.CustomControls
 {
 	public static class AnimationTypeExtensions
 	{
 		private const string ShowAnimationOpacityOnly = "PART_ShowOpacityOnlyAnimation";
 
-		private const string ShowAnimationOpacitResize = "PART_ShowOpacityResizeAnimation";
+		private const string ShowAnimationOpacityResize = "PART_ShowOpacityResizeAnimation";
 
 		private const string HideAnimationOpacityOnly = "PART_HideOpacityOnlyAnimation";
 
@@ -22,11 +20,11 @@ namespace VideoDownloader.CustomControls
 					{
 						case AnimationUsage.ShowWindow:
 						{
-							return "PART_ShowOpacityOnlyAnimation";
+							return ShowAnimationOpacityOnly;
 						}
 						case AnimationUsage.HideWindow:
 						{
-							return "PART_HideOpacityOnlyAnimation";
+							return HideAnimationOpacityOnly;
 						}
 					}
 					break;
@@ -37,11 +35,11 @@ namespace VideoDownloader.CustomControls
 					{
 						case AnimationUsage.ShowWindow:
 						{
-							return "PART_ShowOpacityResizeAnimation";
+							return ShowAnimationOpacityResize;
 						}
 						case AnimationUsage.HideWindow:
 						{
-							return "PART_HideOpacityResizeAnimation";
+							return HideAnimationOpacityResize;
 						}
 					}
 					break;

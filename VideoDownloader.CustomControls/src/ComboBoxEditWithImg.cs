@@ -1,7 +1,7 @@
 /*
  * A ComboBox whose template contains a TextBox and an Image, into which EditableText and
  * EditableImage are mirrored. Text typed into the TextBox is committed to EditableText only when
- * the box loses focus. TextCangedManual is true while that TextBox is being edited: focusing the
+ * the box loses focus. TextChangedManual is true while that TextBox is being edited: focusing the
  * box sets it, and losing focus clears it after the commit. Setting the flag from code or a
  * binding also moves focus. True focuses the text box with the caret at the end, and false asks
  * the image part to take focus.
@@ -18,15 +18,15 @@ namespace VideoDownloader.CustomControls
 		/// The callback updates the image part only once the template has been applied.
 		/// OnApplyTemplate covers an image set earlier.
 		/// </summary>
-		public static readonly DependencyProperty EditableImageProperty = DependencyProperty.Register(nameof(EditableImage), typeof(BitmapSource), typeof(ComboBoxEditWithImg), new PropertyMetadata(null, OnEditableImageePropertyChanged));
+		public static readonly DependencyProperty EditableImageProperty = DependencyProperty.Register(nameof(EditableImage), typeof(BitmapSource), typeof(ComboBoxEditWithImg), new PropertyMetadata(null, OnEditableImagePropertyChanged));
 
 		public static readonly DependencyProperty EditableTextProperty = DependencyProperty.Register(nameof(EditableText), typeof(string), typeof(ComboBoxEditWithImg), new PropertyMetadata(string.Empty, OnEditableTextPropertyChanged));
 
 		/// <summary>
-		/// The property is bindable, and every change runs OnTextCangedManualPropertyChanged, which
+		/// The property is bindable, and every change runs OnTextChangedManualPropertyChanged, which
 		/// may move focus.
 		/// </summary>
-		public static readonly DependencyProperty TextCangedManualProperty = DependencyProperty.Register(nameof(TextCangedManual), typeof(bool), typeof(ComboBoxEditWithImg), new PropertyMetadata(false, OnTextCangedManualPropertyChanged));
+		public static readonly DependencyProperty TextChangedManualProperty = DependencyProperty.Register(nameof(TextChangedManual), typeof(bool), typeof(ComboBoxEditWithImg), new PropertyMetadata(false, OnTextChangedManualPropertyChanged));
 
 		public BitmapSource EditableImage
 		{
@@ -44,10 +44,10 @@ namespace VideoDownloader.CustomControls
 
 		internal TextBox EditableTextPart { get; set; }
 
-		public bool TextCangedManual
+		public bool TextChangedManual
 		{
-			get { return (bool)GetValue(TextCangedManualProperty); }
-			set { SetValue(TextCangedManualProperty, value); }
+			get { return (bool)GetValue(TextChangedManualProperty); }
+			set { SetValue(TextChangedManualProperty, value); }
 		}
 
 		private const string PART_EditableImage = nameof(PART_EditableImage);
@@ -56,9 +56,9 @@ namespace VideoDownloader.CustomControls
 
 		private void EditableTextPart_GotFocus(object sender, System.Windows.RoutedEventArgs e)
 		{
-			if (!TextCangedManual)
+			if (!TextChangedManual)
 			{
-				TextCangedManual = true;
+				TextChangedManual = true;
 			}
 
 		}
@@ -73,9 +73,9 @@ namespace VideoDownloader.CustomControls
 			{
 				EditableText = EditableTextPart.Text;
 			}
-			if (TextCangedManual)
+			if (TextChangedManual)
 			{
-				TextCangedManual = false;
+				TextChangedManual = false;
 			}
 		}
 
@@ -87,7 +87,7 @@ namespace VideoDownloader.CustomControls
 			EditableImagePart = GetTemplateChild(PART_EditableImage) as Image;
 
 			// The image is assigned only when one has been set. Later images arrive through
-			// OnEditableImageePropertyChanged.
+			// OnEditableImagePropertyChanged.
 			if (EditableImage != null)
 			{
 				EditableImagePart.BeginInit();
@@ -101,7 +101,7 @@ namespace VideoDownloader.CustomControls
 			EditableTextPart.LostFocus += EditableTextPart_LostFocus;
 		}
 
-		private static void OnEditableImageePropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
+		private static void OnEditableImagePropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
 		{
 			ComboBoxEditWithImg combo = c as ComboBoxEditWithImg;
 			if (combo != null)
@@ -127,7 +127,7 @@ namespace VideoDownloader.CustomControls
 					// If the control is marked as being edited but the box has lost focus, focus
 					// is given back with the caret at the end. For example, the text "abc" puts
 					// SelectionStart at 3.
-					if (combo.TextCangedManual && !combo.EditableTextPart.IsFocused)
+					if (combo.TextChangedManual && !combo.EditableTextPart.IsFocused)
 					{
 						combo.EditableTextPart.Focus();
 						combo.EditableTextPart.SelectionStart = combo.EditableTextPart.Text.Length;
@@ -137,7 +137,7 @@ namespace VideoDownloader.CustomControls
 			}
 		}
 
-		private static void OnTextCangedManualPropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
+		private static void OnTextChangedManualPropertyChanged(DependencyObject c, DependencyPropertyChangedEventArgs e)
 		{
 			ComboBoxEditWithImg combo = c as ComboBoxEditWithImg;
 			if (combo != null)

@@ -1,7 +1,6 @@
 namespace VideoDownloader.CustomControls
 {
     using System;
-    using System.Threading;
     using System.Windows;
     using System.Windows.Controls;
     using System.Windows.Input;
@@ -43,9 +42,6 @@ namespace VideoDownloader.CustomControls
         /// <summary>PlacementTarget property's identifier.</summary>
         public static readonly DependencyProperty PlacementTargetProperty =
             DependencyProperty.Register("PlacementTarget", typeof(UIElement), typeof(DropOut), new PropertyMetadata());
-
-        /// <summary>IsClosing event holder.</summary>
-        private IsClosingEventHandler isClosingEvent;
 
         /// <summary>Drop out content container.</summary>
         private DropOutContent template;
@@ -129,36 +125,7 @@ namespace VideoDownloader.CustomControls
         }
 
         /// <summary>Occurs when IsClosing.</summary>
-        public event IsClosingEventHandler IsClosing
-        {
-            add
-            {
-                IsClosingEventHandler handler = this.isClosingEvent;
-                IsClosingEventHandler comparand;
-
-                do
-                {
-                    comparand = handler;
-                    IsClosingEventHandler newHander = (IsClosingEventHandler)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange(ref this.isClosingEvent, newHander, comparand);
-                }
-                while (handler != comparand);
-            }
-
-            remove
-            {
-                IsClosingEventHandler handler = this.isClosingEvent;
-                IsClosingEventHandler comparand;
-
-                do
-                {
-                    comparand = handler;
-                    IsClosingEventHandler newHander = (IsClosingEventHandler)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange(ref this.isClosingEvent, newHander, comparand);
-                }
-                while (handler != comparand);
-            }
-        }
+        public event IsClosingEventHandler IsClosing;
 
         /// <summary>
         ///     Called when the orientation has changed.
@@ -220,7 +187,7 @@ namespace VideoDownloader.CustomControls
                 }
 
                 var dropContentSize = new Size(dropOut.DropContent.ActualWidth * dpiXScalingFactor, dropOut.DropContent.ActualHeight * dpiYScalingFactor);
-                var drowOutPointerWidth = BeforeArrowWidth * dpiXScalingFactor;
+                var dropOutPointerWidth = BeforeArrowWidth * dpiXScalingFactor;
 
                 var screenPoint = window.PointToScreen(placementPoint);
 
@@ -231,16 +198,16 @@ namespace VideoDownloader.CustomControls
                         placementRectangle = new Rect(screenPoint.X - (dropContentSize.Width / 2d), screenPoint.Y - dropContentSize.Height, dropContentSize.Width, dropContentSize.Height);
                         break;
                     case DropOutOrientation.TopLeft:
-                        placementRectangle = new Rect(screenPoint.X - drowOutPointerWidth, screenPoint.Y - dropContentSize.Height, dropContentSize.Width, dropContentSize.Height);
+                        placementRectangle = new Rect(screenPoint.X - dropOutPointerWidth, screenPoint.Y - dropContentSize.Height, dropContentSize.Width, dropContentSize.Height);
                         break;
                     case DropOutOrientation.TopRight:
-                        placementRectangle = new Rect(screenPoint.X + drowOutPointerWidth - dropContentSize.Width, screenPoint.Y - dropContentSize.Height, dropContentSize.Width, dropContentSize.Height);
+                        placementRectangle = new Rect(screenPoint.X + dropOutPointerWidth - dropContentSize.Width, screenPoint.Y - dropContentSize.Height, dropContentSize.Width, dropContentSize.Height);
                         break;
                     case DropOutOrientation.BottomLeft:
-                        placementRectangle = new Rect(screenPoint.X - drowOutPointerWidth, screenPoint.Y, dropContentSize.Width, dropContentSize.Height);
+                        placementRectangle = new Rect(screenPoint.X - dropOutPointerWidth, screenPoint.Y, dropContentSize.Width, dropContentSize.Height);
                         break;
                     case DropOutOrientation.BottomRight:
-                        placementRectangle = new Rect(screenPoint.X + drowOutPointerWidth - dropContentSize.Width, screenPoint.Y, dropContentSize.Width, dropContentSize.Height);
+                        placementRectangle = new Rect(screenPoint.X + dropOutPointerWidth - dropContentSize.Width, screenPoint.Y, dropContentSize.Width, dropContentSize.Height);
                         break;
                     case DropOutOrientation.BottomCenter:
                         placementRectangle = new Rect(screenPoint.X - (dropContentSize.Width / 2d), screenPoint.Y, dropContentSize.Width, dropContentSize.Height);
@@ -315,7 +282,7 @@ namespace VideoDownloader.CustomControls
         /// </summary>
         public void OnIsClosing()
         {
-            IsClosingEventHandler handler = this.isClosingEvent;
+            IsClosingEventHandler handler = this.IsClosing;
 
             if (handler != null)
             {

@@ -1,7 +1,5 @@
 namespace VideoDownloader.CustomControls
 {
-    using System;
-    using System.Threading;
     using System.Windows.Controls;
 
     /// <summary>Class for content of DropOut class object.</summary>
@@ -16,9 +14,6 @@ namespace VideoDownloader.CustomControls
 
         /// <summary>Close button</summary>
         private Button closeButton;
-
-        /// <summary>ContentTemplateChanged event holder.</summary>
-        private ContentTemplateChangedEventHandler templateChangedEvent;
 
         /// <summary>Gets or sets close button.</summary>
         public Button CloseButton
@@ -47,7 +42,7 @@ namespace VideoDownloader.CustomControls
         /// <summary>Called when content's template was changed.</summary>
         public void OnContentTemplateChanged()
         {
-            ContentTemplateChangedEventHandler handler = this.templateChangedEvent;
+            ContentTemplateChangedEventHandler handler = this.ContentTemplateChanged;
 
             if (handler != null)
             {
@@ -56,35 +51,6 @@ namespace VideoDownloader.CustomControls
         }
 
         /// <summary>Occurs when ContentTemplateChanged.</summary>
-        public event ContentTemplateChangedEventHandler ContentTemplateChanged
-        {
-            add
-            {
-                ContentTemplateChangedEventHandler handler = this.templateChangedEvent;
-                ContentTemplateChangedEventHandler comparand;
-
-                do
-                {
-                    comparand = handler;
-                    ContentTemplateChangedEventHandler newHander = (ContentTemplateChangedEventHandler)Delegate.Combine(comparand, value);
-                    handler = Interlocked.CompareExchange(ref this.templateChangedEvent, newHander, comparand);
-                }
-                while (handler != comparand);
-            }
-
-            remove
-            {
-                ContentTemplateChangedEventHandler handler = this.templateChangedEvent;
-                ContentTemplateChangedEventHandler comparand;
-
-                do
-                {
-                    comparand = handler;
-                    ContentTemplateChangedEventHandler newHander = (ContentTemplateChangedEventHandler)Delegate.Remove(comparand, value);
-                    handler = Interlocked.CompareExchange(ref this.templateChangedEvent, newHander, comparand);
-                }
-                while (handler != comparand);
-            }
-        }
+        public event ContentTemplateChangedEventHandler ContentTemplateChanged;
     }
 }

@@ -1,5 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
@@ -8,7 +7,7 @@ using System.Windows.Interop;
 
 namespace VideoDownloader.CustomControls
 {
-	public class NotTopmostPopup : System.Windows.Controls.Primitives.Popup
+	public class NotTopmostPopup : Popup
 	{
 		private const int SWP_NOSIZE = 0x0001;
 		private const int SWP_NOACTIVATE = 0x0010;
@@ -28,7 +27,7 @@ namespace VideoDownloader.CustomControls
 		{
 			UnsubscribeToLocationChanged();
 			RECT rect;
-			HwndSource hwndSource = (HwndSource)PresentationSource.FromVisual(base.Child);
+			HwndSource hwndSource = (HwndSource)PresentationSource.FromVisual(Child);
 			if (hwndSource == null)
 			{
 				return;
@@ -36,7 +35,7 @@ namespace VideoDownloader.CustomControls
 			IntPtr handle = hwndSource.Handle;
 			if (GetWindowRect(handle, out rect))
 			{
-				SetWindowPos(handle, -2, rect.Left, rect.Top, (int)base.Width, (int)base.Height, SWP_NOSIZE | SWP_NOACTIVATE);
+				SetWindowPos(handle, -2, rect.Left, rect.Top, (int)Width, (int)Height, SWP_NOSIZE | SWP_NOACTIVATE);
 			}
 			SubscribeToLocationChanged();
 			base.OnOpened(e);
@@ -55,9 +54,9 @@ namespace VideoDownloader.CustomControls
 
 		private void SubscribeToLocationChanged()
 		{
-			if (base.PlacementTarget != null)
+			if (PlacementTarget != null)
 			{
-				Window window = Window.GetWindow(base.PlacementTarget);
+				Window window = Window.GetWindow(PlacementTarget);
 				if (window != null)
 				{
 					window.LocationChanged += PlacementParentWindowLocationChanged;
@@ -67,9 +66,9 @@ namespace VideoDownloader.CustomControls
 
 		private void UnsubscribeToLocationChanged()
 		{
-			if (base.PlacementTarget != null)
+			if (PlacementTarget != null)
 			{
-				Window window = Window.GetWindow(base.PlacementTarget);
+				Window window = Window.GetWindow(PlacementTarget);
 				if (window != null)
 				{
 					window.LocationChanged -= PlacementParentWindowLocationChanged;
@@ -79,9 +78,9 @@ namespace VideoDownloader.CustomControls
 
 		private void UpdatePopupPosition()
 		{
-			double horizontalOffset = base.HorizontalOffset;
-			base.HorizontalOffset = horizontalOffset + 1.0;
-			base.HorizontalOffset = horizontalOffset;
+			double horizontalOffset = HorizontalOffset;
+			HorizontalOffset = horizontalOffset + 1.0;
+			HorizontalOffset = horizontalOffset;
 		}
 	}
 }

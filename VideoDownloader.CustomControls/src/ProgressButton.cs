@@ -98,25 +98,20 @@ namespace VideoDownloader.CustomControls
 			RedBrush = new LinearGradientBrush(Color.FromRgb(255, 111, 114), Color.FromRgb(238, 66, 69), new System.Windows.Point(0.5, 0.0), new System.Windows.Point(0.5, 1.0));
 			BorderBlueBrush = new SolidColorBrush(Color.FromRgb(34, 152, 196));
 			BorderRedBrush = new SolidColorBrush(Color.FromRgb(226, 69, 72));
-			EllipseProgress = GetTemplateChild("EllipseProgress") as Border;
+			EllipseProgress = GetTemplateChild(PartEllipseProgress) as Border;
 			if (EllipseProgress != null)
 			{
 				int diameter = (int)(EllipseProgress.MaxHeight * Progress / MaxProgress);
 				if (diameter == 0)
 				{
-					double zero = 0.0;
-					double zeroWidth = zero;
 					EllipseProgress.Height = 0.0;
-					EllipseProgress.Width = zeroWidth;
+					EllipseProgress.Width = 0.0;
 				}
 				else if (diameter % 2 == 0)
 				{
-					int oddWidth = diameter - 1;
-					diameter = oddWidth;
-					EllipseProgress.Width = oddWidth;
-					int evenHeight = diameter + 1;
-					diameter = evenHeight;
-					EllipseProgress.Height = evenHeight;
+					diameter--;
+					EllipseProgress.Width = diameter;
+					EllipseProgress.Height = diameter + 1;
 				}
 				else
 				{
@@ -125,18 +120,18 @@ namespace VideoDownloader.CustomControls
 				}
 				EllipseProgress.Background = BlueBrush;
 			}
-			WhiteDisc = GetTemplateChild("WhiteDisc") as Border;
+			WhiteDisc = GetTemplateChild(PartWhiteDisc) as Border;
 			BlueBrushOfWhiteDisc = new LinearGradientBrush(Color.FromRgb(33, 167, 238), Color.FromRgb(21, 133, 186), new System.Windows.Point(0.5, 0.0), new System.Windows.Point(0.5, 1.0));
 			RedBrushOfWhiteDisc = new SolidColorBrush(Color.FromRgb(215, 204, 204));
 			WhiteDisc.BorderBrush = BlueBrushOfWhiteDisc;
-			base.MouseEnter -= ProgressButton_MouseEnter;
-			base.MouseLeave -= ProgressButton_MouseLeave;
-			base.PreviewMouseDown -= ProgressButton_PreviewMouseDown;
-			base.PreviewMouseUp -= ProgressButton_PreviewMouseUp;
-			base.MouseEnter += ProgressButton_MouseEnter;
-			base.MouseLeave += ProgressButton_MouseLeave;
-			base.PreviewMouseDown += ProgressButton_PreviewMouseDown;
-			base.PreviewMouseUp += ProgressButton_PreviewMouseUp;
+			MouseEnter -= ProgressButton_MouseEnter;
+			MouseLeave -= ProgressButton_MouseLeave;
+			PreviewMouseDown -= ProgressButton_PreviewMouseDown;
+			PreviewMouseUp -= ProgressButton_PreviewMouseUp;
+			MouseEnter += ProgressButton_MouseEnter;
+			MouseLeave += ProgressButton_MouseLeave;
+			PreviewMouseDown += ProgressButton_PreviewMouseDown;
+			PreviewMouseUp += ProgressButton_PreviewMouseUp;
 		}
 
 		private static void OnMaxProgressPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
@@ -155,22 +150,15 @@ namespace VideoDownloader.CustomControls
 			if (progressButton != null && progressButton.EllipseProgress != null)
 			{
 				int minDiameter = 24;
-				int diameter = (int)(((double)e.NewValue * (progressButton.EllipseProgress.MaxWidth - (double)minDiameter) + progressButton.MaxProgress * (double)minDiameter) / progressButton.MaxProgress);
+				int diameter = (int)(((double)e.NewValue * (progressButton.EllipseProgress.MaxWidth - minDiameter) + progressButton.MaxProgress * minDiameter) / progressButton.MaxProgress);
 				if (progressButton.MaxProgress >= (double)e.NewValue)
 				{
 					if (diameter % 2 == 0)
 					{
 						diameter--;
 					}
-					Border widthTarget = progressButton.EllipseProgress;
-					Border heightTarget = progressButton.EllipseProgress;
-					double newSize = diameter;
-					double newWidth = newSize;
-					heightTarget.Height = newSize;
-					widthTarget.Width = newWidth;
-					Border ellipse = progressButton.EllipseProgress;
-					double height = ellipse.Height + 1.0;
-					ellipse.Height = height;
+					progressButton.EllipseProgress.Width = diameter;
+					progressButton.EllipseProgress.Height = diameter + 1;
 					if (progressButton.EllipseProgress.Background != BlueBrush)
 					{
 						progressButton.EllipseProgress.Background = BlueBrush;
@@ -194,12 +182,9 @@ namespace VideoDownloader.CustomControls
 			int hoverSize = (int)(90.0 * EllipseProgress.Height / 82.0);
 			if (hoverSize % 2 == 0)
 			{
-				int oddWidth = hoverSize + 1;
-				hoverSize = oddWidth;
-				EllipseProgress.Width = oddWidth;
-				int evenHeight = hoverSize + 1;
-				hoverSize = evenHeight;
-				EllipseProgress.Height = evenHeight;
+				hoverSize++;
+				EllipseProgress.Width = hoverSize;
+				EllipseProgress.Height = hoverSize + 1;
 			}
 			else
 			{

@@ -49,7 +49,7 @@ namespace VideoDownloader.CustomControls
 
         public static readonly DependencyProperty StartItemIndexProperty =
             DependencyProperty.Register(
-                "StartItemIndex", typeof(int), typeof(ScrollPanelWithFavourites), new PropertyMetadata((int)0, OnStartItemChanged));
+                "StartItemIndex", typeof(int), typeof(ScrollPanelWithFavourites), new PropertyMetadata(0, OnStartItemChanged));
 
         public static readonly DependencyProperty LeftItemIndexProperty = DependencyProperty.Register(
             "LeftItemIndex", typeof(int), typeof(ScrollPanelWithFavourites));
