@@ -31,7 +31,7 @@ namespace VideoDownloader.Common
 		   ChkApplyVisibility = Visibility.Hidden;
 		   SetButton(DravotoDialogButton.OK);
 		   IconSource = SetIcon(DravotoDialogIcon.Information);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string text)
@@ -42,7 +42,7 @@ namespace VideoDownloader.Common
 		   SetCheckBox(false);
 		   SetButton(DravotoDialogButton.OK);
 		   IconSource = SetIcon(DravotoDialogIcon.Information);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text)
@@ -53,7 +53,7 @@ namespace VideoDownloader.Common
 			SetCheckBox(false);
 			SetButton(DravotoDialogButton.OK);
 			IconSource = SetIcon(DravotoDialogIcon.Information);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, bool addCheckBox, string textCheckBox)
@@ -63,7 +63,7 @@ namespace VideoDownloader.Common
 			Text = text;
 			SetButton(DravotoDialogButton.OK);
 			IconSource = SetIcon(DravotoDialogIcon.Information);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 			SetCheckBox(addCheckBox, textCheckBox);
 		}
 
@@ -75,7 +75,7 @@ namespace VideoDownloader.Common
 		   SetCheckBox(false);
 		   SetButton(DravotoDialogButton.OK);
 		   IconSource = SetIcon(DravotoDialogIcon.Information);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, DravotoDialogButton dialogButton)
@@ -86,7 +86,7 @@ namespace VideoDownloader.Common
 		   SetCheckBox(false);
 		   SetButton(dialogButton);
 		   IconSource = SetIcon(DravotoDialogIcon.Information);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, DravotoDialogButton dialogButton, bool addCheckBox, string textCheckBox)
@@ -96,7 +96,7 @@ namespace VideoDownloader.Common
 			Text = text;		
 			SetButton(dialogButton);
 			IconSource = SetIcon(DravotoDialogIcon.Information);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 			SetCheckBox(addCheckBox, textCheckBox);
 		}
 
@@ -108,7 +108,7 @@ namespace VideoDownloader.Common
 		   SetCheckBox(false);
 		   SetButton(DravotoDialogButton.OK);
 		   IconSource = SetIcon(DravotoDialogIcon.Information);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, DravotoDialogIcon dialogIcon)
@@ -119,7 +119,7 @@ namespace VideoDownloader.Common
 			SetCheckBox(false);
 			SetButton(DravotoDialogButton.OK);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, DravotoDialogIcon dialogIcon, bool addCheckBox, string textCheckBox)
@@ -129,7 +129,7 @@ namespace VideoDownloader.Common
 			Text = text;
 			SetButton(DravotoDialogButton.OK);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 			SetCheckBox(addCheckBox, textCheckBox);
 		}
 
@@ -141,7 +141,7 @@ namespace VideoDownloader.Common
 			SetCheckBox(false);
 			SetButton(dialogButton);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(string caption, string text, DravotoDialogButton dialogButton, DravotoDialogIcon dialogIcon, bool addCheckBox, string textCheckBox)
@@ -152,7 +152,7 @@ namespace VideoDownloader.Common
 			SetCheckBox(addCheckBox, textCheckBox);
 			SetButton(dialogButton);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 		}
 
 		public DravotoDialog(Window owner, string caption, string text, DravotoDialogButton dialogButton)
@@ -162,7 +162,7 @@ namespace VideoDownloader.Common
 			Text = text;
 			SetButton(dialogButton);
 			IconSource = SetIcon(DravotoDialogIcon.Information);
-			SetDefaultResalt(DravotoDialogResult.Ok);
+			SetDefaultResult(DravotoDialogResult.Ok);
 			SetCheckBox(false);
 		}
 
@@ -173,7 +173,7 @@ namespace VideoDownloader.Common
 			Text = text;
 			SetButton(dialogButton);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(defaultResult);
+			SetDefaultResult(defaultResult);
 			SetCheckBox(false); 
 		}
 
@@ -184,7 +184,7 @@ namespace VideoDownloader.Common
 			Text = text;
 			SetButton(dialogButton);
 			IconSource = SetIcon(dialogIcon);
-			SetDefaultResalt(defaultResult);
+			SetDefaultResult(defaultResult);
 			SetCheckBox(addCheckBox, textCheckBox);
 		}
 
@@ -195,7 +195,7 @@ namespace VideoDownloader.Common
 		   Text = text;
 		   SetButton(dialogButton);
 		   IconSource = SetIcon(dialogIcon);
-		   SetDefaultResalt(DravotoDialogResult.Ok);
+		   SetDefaultResult(DravotoDialogResult.Ok);
 		   SetCheckBox(false);
 		}
 
@@ -206,7 +206,7 @@ namespace VideoDownloader.Common
 		   Text = text;
 		   SetButton(dialogButton);
 		   IconSource = SetIcon(dialogIcon);
-		   SetDefaultResalt(defaultResult);
+		   SetDefaultResult(defaultResult);
 		   SetCheckBox(false);
 		}
 
@@ -217,7 +217,7 @@ namespace VideoDownloader.Common
 		   Text = text;
 		   SetButton(dialogButton);
 		   IconSource = SetIcon(dialogIcon);
-		   SetDefaultResalt(defaultResult);
+		   SetDefaultResult(defaultResult);
 		   SetCheckBox(addCheckBox, textCheckBox);
 		}
 
@@ -772,9 +772,9 @@ namespace VideoDownloader.Common
             }
         }
 
-        private void SetDefaultResalt(DravotoDialogResult dialogResoult)
+        private void SetDefaultResult(DravotoDialogResult dialogResult)
         {
-            switch (dialogResoult)
+            switch (dialogResult)
             {
                 case DravotoDialogResult.Cancel:
 

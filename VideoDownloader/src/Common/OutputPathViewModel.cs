@@ -279,10 +279,10 @@ namespace VideoDownloader.Common
                     _specialFolderName = GetFolderName(Regedit.SpecialFolder_MyMusic(Regedit.SpecialFolder_SampleMusic));
                 }
 
-                if (directory.StartsWith(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesctop)))
+                if (directory.StartsWith(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesktop)))
                 {
-                    DIR = directory.Replace(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesctop), "");
-                    _specialFolderName = GetFolderName(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesctop));
+                    DIR = directory.Replace(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesktop), "");
+                    _specialFolderName = GetFolderName(Regedit.SpecialFolder_Desktop(Regedit.SpecialFolder_SampleDesktop));
                 }
 
                 if (directory.StartsWith(Regedit.SpecialFolder_MyFavorites(Regedit.SpecialFolder_SampleFavorites)))

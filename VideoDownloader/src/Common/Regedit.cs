@@ -13,7 +13,7 @@ namespace VideoDownloader.Common
         public const string SpecialFolder_SampleDocuments = "Personal";
         public const string SpecialFolder_SampleVideo = "My Video";
         public const string SpecialFolder_SampleMusic = "My Music";
-        public const string SpecialFolder_SampleDesctop = "Desktop";
+        public const string SpecialFolder_SampleDesktop = "Desktop";
         public const string SpecialFolder_SampleFavorites = "Favorites";
         public const string SpecialFolder_SamplePictures = "My Pictures";
         public const string SpecialFolder_SampleDownload = "{374DE290-123F-4565-9164-39C4925E467B}";

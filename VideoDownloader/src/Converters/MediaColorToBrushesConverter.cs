@@ -15,10 +15,7 @@ namespace VideoDownloader.Converters
 
 			if (!(value is Brush)) return null;
 
-			var currBrush = (Brush)value;
-			var scb = (SolidColorBrush)currBrush;
-			var clr = scb.Color;
-			return clr;
+			return ((SolidColorBrush)value).Color;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

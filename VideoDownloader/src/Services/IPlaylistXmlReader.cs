@@ -10,7 +10,7 @@ namespace VideoDownloader.Services
 
   public interface IPlaylistXmlReader
   {
-    void AddPlaylistToPlaylistDictionaty(string id, string outputDirectory);
+    void AddPlaylistToPlaylistDictionary(string id, string outputDirectory);
 
     SerializableDictionary<string, string> GetPlaylistDictionary();
   }

@@ -24,7 +24,7 @@ namespace VideoDownloader.Services
         {
         }
 
-        public void AddPlaylistToPlaylistDictionaty(string id, string outputDirectory)
+        public void AddPlaylistToPlaylistDictionary(string id, string outputDirectory)
         {
             if (string.IsNullOrEmpty(id))
             {

@@ -13,7 +13,7 @@ namespace VideoDownloader.ViewModels
 {
     public class AutomationViewModel : ViewModelBase
     {
-        private const int MAX_SAVEF_FOLDERS_COUNT = 5;
+        private const int MAX_SAVED_FOLDERS_COUNT = 5;
         private readonly List<AutoQuality> _qualitiesEnumMembers;
         private bool _isAutomationEnabled;
         private string _selectedFolder;

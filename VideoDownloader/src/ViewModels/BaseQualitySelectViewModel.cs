@@ -287,7 +287,7 @@ namespace VideoDownloader.ViewModels
       return string.Empty;
     }
 
-    protected void InitalizeOutputFiles()
+    protected void InitializeOutputFiles()
     {
       _outputFileIndex = -1;
       string stringToReplace = IsSingleVideo()

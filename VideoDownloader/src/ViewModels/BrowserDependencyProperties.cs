@@ -324,8 +324,8 @@ namespace VideoDownloader.ViewModels
         private void OnHistoryAppendItem(object sender,
                                               History.HistoryItem historyItem)
         {
-            int num = History.History.Instance.IndexOf(historyItem);
-            if (num < 0)
+            int index = History.History.Instance.IndexOf(historyItem);
+            if (index < 0)
             {
                 return;
             }
@@ -333,7 +333,7 @@ namespace VideoDownloader.ViewModels
                                new Action(()
                                           =>
                                               {
-                                                  _fullHistoryItems.Insert(num, new HistoryItemViewModel(historyItem));
+                                                  _fullHistoryItems.Insert(index, new HistoryItemViewModel(historyItem));
                                               }));
         }
 

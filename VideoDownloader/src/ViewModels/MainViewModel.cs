@@ -52,7 +52,7 @@ namespace VideoDownloader.ViewModels
 
         private DelegateCommand _aboutCommand;
         private DelegateCommand _clearPersistentDownloads;
-        private CollapsePanelViewModel _coolapsePanelViewModel;
+        private CollapsePanelViewModel _collapsePanelViewModel;
         private Dispatcher _dispatcher;
         private DelegateCommand<object> _exitCommand;
         private HistoryView _historyView;
@@ -75,7 +75,7 @@ namespace VideoDownloader.ViewModels
         private bool _showInTask;
         private DelegateCommand _showOptionsCommand;
         private bool _showStartScreen;
-        private DelegateCommand _showSupporedSitesCommand;
+        private DelegateCommand _showSupportedSitesCommand;
         private SocialButtonsViewModel _socialButtonsViewModel;
         private ObservableCollection<string> _speedLimits;
         private DelegateCommand _startParseCommand;
@@ -595,9 +595,9 @@ namespace VideoDownloader.ViewModels
 
         private void InitCollapsePanel()
         {
-            _coolapsePanelViewModel = new CollapsePanelViewModel();
+            _collapsePanelViewModel = new CollapsePanelViewModel();
             Mediator<ViewModelMessage>.Instance.NotifyColleagues(ViewModelMessage.SetParameterCollapseViewModel,
-                                                                 _coolapsePanelViewModel);
+                                                                 _collapsePanelViewModel);
         }
 
         private void InitializeDownloaderExtensions()
@@ -950,7 +950,7 @@ namespace VideoDownloader.ViewModels
                                                    UserSettings.Instance.Proxy);
         }
         
-        private void UpdateTaskPositons(ITaskViewModel parsingTask, ITaskViewModel taskToAdd)
+        private void UpdateTaskPositions(ITaskViewModel parsingTask, ITaskViewModel taskToAdd)
         {
             DownloadManager.Instance.Add(taskToAdd);
             
@@ -963,7 +963,7 @@ namespace VideoDownloader.ViewModels
         private void UpdateTasks(ITaskViewModel taskToRemove, ITaskViewModel taskToAdd)
         {
             taskToAdd.Subscribe(this);
-            UpdateTaskPositons(taskToRemove, taskToAdd);
+            UpdateTaskPositions(taskToRemove, taskToAdd);
             CommandManager.InvalidateRequerySuggested();
             Trace.WriteLine("## Task added to tasklist. ");
         }

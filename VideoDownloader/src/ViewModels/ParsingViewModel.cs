@@ -239,7 +239,7 @@ namespace VideoDownloader.ViewModels
             this.Cover = this._mediaFile.Cover;
             this.OriginalSizeCover = this._mediaFile.OriginalSizeCover;
             
-            this.ParsingResutProcessing(result);
+            this.ParsingResultProcessing(result);
             if (this.State == ParsingState.Completed)
                 this.CompleteParsing();
         }
@@ -274,7 +274,7 @@ namespace VideoDownloader.ViewModels
             }
         }
 
-        private void ParsingResutProcessing(ParsingResult result)
+        private void ParsingResultProcessing(ParsingResult result)
         {
             System.Diagnostics.Trace.WriteLine("Processing media file result");
             _logger.Info("ParsingViewModel is processing parsing result for url: {0}", URL);

@@ -106,7 +106,7 @@ namespace VideoDownloader.ViewModels
                 SubscribeToItemEvents(item);
             });
 
-            SubcribeToItemCollectionEvents();
+            SubscribeToItemCollectionEvents();
 
             CurrentAction = _task.CurrentAction;
             State = _task.State;
@@ -613,7 +613,7 @@ namespace VideoDownloader.ViewModels
 
         private void RemoveSelectedItems()
         {
-            UnSubcribeFromItemCollectionEvents();
+            UnsubscribeFromItemCollectionEvents();
 
             var itemsToRemove = ChoosenItems.ToList();
 
@@ -626,7 +626,7 @@ namespace VideoDownloader.ViewModels
             }
 
             itemsToRemove.Clear();
-            SubcribeToItemCollectionEvents();
+            SubscribeToItemCollectionEvents();
         }
 
         private void RemoveSelectedTaskExecute()
@@ -692,7 +692,7 @@ namespace VideoDownloader.ViewModels
             ThreadPool.QueueUserWorkItem(_ => Task.Stop());
         }
 
-        private void SubcribeToItemCollectionEvents(bool sendEvent = true)
+        private void SubscribeToItemCollectionEvents(bool sendEvent = true)
         {
             Items.CollectionChanged += TasksCollectionChanged;
 
@@ -810,7 +810,7 @@ namespace VideoDownloader.ViewModels
             }
         }
 
-        private void UnSubcribeFromItemCollectionEvents()
+        private void UnsubscribeFromItemCollectionEvents()
         {
             Items.CollectionChanged -= TasksCollectionChanged;
         }

@@ -18,7 +18,7 @@ namespace VideoDownloader.Views
     {
         #region Constants
 
-        const int MaxSavefFoldersCount = 5;
+        const int MaxSavedFoldersCount = 5;
 
         #endregion
 
@@ -78,9 +78,9 @@ namespace VideoDownloader.Views
             newItems.Clear();
 
             newItems.Add(newPath);
-            var appendCount = UserSettings.Instance.LastSelectedFolders.Count < MaxSavefFoldersCount
+            var appendCount = UserSettings.Instance.LastSelectedFolders.Count < MaxSavedFoldersCount
                                   ? UserSettings.Instance.LastSelectedFolders.Count
-                                  : MaxSavefFoldersCount - 1;
+                                  : MaxSavedFoldersCount - 1;
             for (int i = 0; i < appendCount; i++)
             {
                 newItems.Add(UserSettings.Instance.LastSelectedFolders[i]);
