@@ -15,7 +15,6 @@ namespace VideoDownloader.TaskMangers
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
-    using System.Security.RightsManagement;
     using System.Threading;
     using System.Windows;
     using System.Windows.Threading;

@@ -638,7 +638,6 @@ namespace VideoDownloader.ViewModels
         {
             try
             {
-                Action action = null;
                 var observableCollection = new ObservableCollection<PersistentDownloadInfoViewModel>();
                 var tempWindow = ViewRegistry.Instance.GetView(this);
                 _persistentManager.LoadState();
@@ -653,11 +652,8 @@ namespace VideoDownloader.ViewModels
                 }
                 if (observableCollection.Count != 0)
                 {
-                    tempWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal, action ??
-                                                                                     (action =
-                                                                                      () =>
-                                                                                      PersistentDownloads =
-                                                                                      observableCollection));
+                    tempWindow.Dispatcher.BeginInvoke(DispatcherPriority.Normal,
+                                                      new Action(() => PersistentDownloads = observableCollection));
                 }
             }
             catch (Exception)
